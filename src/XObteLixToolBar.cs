@@ -1,0 +1,42 @@
+using System.Data.Common;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Worlflow;
+using Microsoft.Workflow.WFC;
+using Microsoft.Workflow.WFC.Client;
+using System.Security.Principal;
+using BPM.Cache;
+using BPM.Resources;
+using BPM.Client;
+using BPM.Loggin;
+
+namespace BelteMex
+{
+    /// <summary>
+    /// Run-time output is only an empty "toolbarObj" container that client script fills; the
+    /// designer shows a placeholder image instead.
+    /// </summary>
+    public class XObteLixToolBar : WebControl
+    {
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (this.DesignMode)
+            {
+                UIStrings UIs = new UIStrings();
+                string text = string.Format("<img src=\"" + this.ResolveClientUrl("~/images/bpmtoolbar.gif") + "\" />", new object[0]);
+                writer.Write(text);
+            }
+            else
+            {
+                // The "toolbarObj" id is fixed, so only one toolbar of either kind can be placed
+                // on a page.
+                string sHTML = "<div id=\"toolbarObj\"></div> \r\n";
+
+                writer.Write(sHTML);
+            }
+
+        }
+
+    }
+}
