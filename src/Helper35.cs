@@ -132,6 +132,18 @@ namespace BelteMex
             return (newattr + orgattr);
         }
 
+        /// <summary>
+        /// The class names to put first, then the control's own class name when it has one.
+        /// </summary>
+        public static string AddClassNameAhead(string className, string aheadClassNames)
+        {
+            if (string.IsNullOrEmpty(className))
+            {
+                return aheadClassNames;
+            }
+            return (aheadClassNames + " " + className);
+        }
+
         public static string CombinUserName(string account, string displayName)
         {
             if (string.IsNullOrEmpty(displayName))
@@ -240,6 +252,17 @@ namespace BelteMex
                 // defaults.
                 page.Header.Controls.AddAt(0, link);
             }
+        }
+
+        /// <summary>
+        /// Sets up the form page's client environment: the embedded style sheet, the XForm shell
+        /// with XForm.js, and the XML service path.
+        /// </summary>
+        public static void RegisterEnv(Page page)
+        {
+            RegisterEmbeddedStyleSheet(page);
+            RegisterXFormShell(page);
+            RegisterXMLServiceEnv(page);
         }
 
         public static void RegisterScript(Page page, string id, string serverUrl)

@@ -42,7 +42,7 @@ namespace BelteMex
 
         protected override void OnPreRender(EventArgs e)
         {
-            Helper.RegisterEnv(this.Page);
+            Helper35.RegisterEnv(this.Page);
             base.OnPreRender(e);
         }
 

@@ -71,7 +71,7 @@ namespace BelteMex
             // attribute, then restored so the value is not lost from ViewState.
             string temp = this.CssClass;
             writer.AddAttribute(HtmlTextWriterAttribute.Class, 
-                Helper.AddClassNameAhead(this.CssClass,
+                Helper35.AddClassNameAhead(this.CssClass,
                 RepeatDirection == RepeatDirection.Vertical ? "attach" : "attach attach-msn"
                 ));
             this.CssClass = null;
@@ -218,7 +218,7 @@ namespace BelteMex
 
         protected override void OnPreRender(EventArgs e)
         {
-            Helper.RegisterEnv(this.Page);
+            Helper35.RegisterEnv(this.Page);
             base.OnPreRender(e);
         }
 

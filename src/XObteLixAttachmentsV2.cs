@@ -69,7 +69,7 @@ namespace BelteMex
             // restored so ViewState keeps it.
             string temp = this.CssClass;
             writer.AddAttribute(HtmlTextWriterAttribute.Class, 
-                Helper.AddClassNameAhead(this.CssClass,
+                Helper35.AddClassNameAhead(this.CssClass,
                 RepeatDirection == RepeatDirection.Vertical ? "attach" : "attach attach-msn"
                 ));
             this.CssClass = null;
@@ -213,7 +213,7 @@ namespace BelteMex
 
         protected override void OnPreRender(EventArgs e)
         {
-            Helper.RegisterEnv(this.Page);
+            Helper35.RegisterEnv(this.Page);
             base.OnPreRender(e);
         }
 

@@ -20,7 +20,7 @@ namespace BelteMex
         protected override void OnPreRender(EventArgs e)
         {
             // Registers the form environment scripts before the base PreRender.
-            Helper.RegisterEnv(this.Page);
+            Helper35.RegisterEnv(this.Page);
             base.OnPreRender(e);
         }
 
@@ -67,7 +67,7 @@ namespace BelteMex
             {
                 // XFormOnChange is put ahead of any existing onclick, so the form's change
                 // handling runs before the item's own handler.
-                li.Attributes["onclick"] = Helper.AddJSAhead("javascript:XFormOnChange(this);", li.Attributes["onclick"]);
+                li.Attributes["onclick"] = Helper35.CombinAttr("javascript:XFormOnChange(this);", li.Attributes["onclick"]);
             }
             this.Attributes.Add("BookmarkType", "checkboxlist");
             base.Render(writer);

@@ -16,7 +16,6 @@ using System.Threading;
 using System.Globalization;
 using BPM;
 using BPM.Client;
-using BPM.Security;
 using BPM.Resources;
 using BelteMex;
 using XFormDesigner.Framework;
@@ -114,8 +113,8 @@ namespace BelteMex
         #region 事件处理
         protected override void OnPreRender(EventArgs e)
         { 
-            Helper.CheckHeader(Page);
-            Helper.RegisterEnv(Page);
+            Helper35.CheckHeader(Page);
+            Helper35.RegisterEnv(Page);
 
             ClientScriptManager csm = Page.ClientScript;
             if (!csm.IsClientScriptIncludeRegistered("SystemCommandMessage"))
@@ -139,7 +138,7 @@ namespace BelteMex
 
                 // Version 1 sites open a popup window positioned by x and y and pass the element's
                 // sourceIndex in the URL. Other versions use a sized dialog and ignore x and y.
-                if (Helper.BPMSiteVersion != 1)
+                if (Helper35.BPMSiteVersion != 1)
                 {
                     sb.AppendLine("function BrowserBtnPopupWnd(obj,url,x,y,w,h) {");
                     sb.AppendLine("    var extParam = XFormShell.XFormAgent.ConvertDataSourceStringToURLParam(obj);");

@@ -27,7 +27,7 @@ namespace BelteMex
         {
             // Registers the page-level client environment before the base pre-render runs, so the
             // script behind XFormOnChange is on the page by the time the items render.
-            Helper.RegisterEnv(this.Page);
+            Helper35.RegisterEnv(this.Page);
             base.OnPreRender(e);
         }
 
@@ -76,7 +76,7 @@ namespace BelteMex
             {
                 // XFormOnChange is placed ahead of any onclick the item already has. Form change
                 // handling runs first, and existing handlers still run after it.
-                item.Attributes["onclick"] = Helper.AddJSAhead("javascript:XFormOnChange(this);", item.Attributes["onclick"]);
+                item.Attributes["onclick"] = Helper35.CombinAttr("javascript:XFormOnChange(this);", item.Attributes["onclick"]);
             }
 
 

@@ -7,11 +7,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.ComponentModel;
 using XFormDesigner.Framework.UserInterface;
-using XFormDesigner.Serializers;
 using System.Xml.XPath;
 
 using XFormDesigner.Framework.Common;
-using XFormDesigner.Serializers.Html;
 using XFormDesigner.Framework.Web.UI;
 using System.Drawing.Design;
 using System.ComponentModel.Design;

@@ -10,7 +10,6 @@ using XFormDesigner.Framework.Common;
 using System.ComponentModel;
 using XFormDesigner.Framework.Web.UI;
 using System.Drawing.Design;
-using XFormDesigner.Serializers;
 
 namespace BelteMex
 {

@@ -5,9 +5,6 @@ using System.Web.UI.WebControls;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using XFormDesigner.Framework.UserInterface;
-using XFormDesigner.Framework.Attribute;
-using XFormDesigner.Framework.XmlBindAttribute;
-using XFormDesigner.Framework.Utils;
 using BPM.Resources;
 using XFormDesigner.Framework.Common;
 using System.Web;
@@ -25,7 +22,7 @@ namespace BelteMex
         private System.Web.UI.WebControls.Label lblProcess;
         private XFormDesigner.Framework.Web.UI.XTextBox xtbxPerson;
         private XFormDesigner.Framework.Web.UI.XTextBox xtbxAccount;
-        private XFormDesigner.Framework.Web.UI.XRadioButtonList xrblNeedJoinOption;
+        private XObteLixRadioButtonList xrblNeedJoinOption;
 
         /// <summary>
         /// FontType and FontColor live in fields, not ViewState, so values set at run time are not
@@ -561,7 +558,7 @@ namespace BelteMex
                 writer.Write("<div id='div" + optionId + "'><span>" + this.IsNeedJoinTitle + "</span>");
                 // A new radio list is built and added to Controls on every render. It is not
                 // created earlier in the page lifecycle.
-                this.xrblNeedJoinOption = new XRadioButtonList();
+                this.xrblNeedJoinOption = new XObteLixRadioButtonList();
                 this.xrblNeedJoinOption.ID = optionId;
                 this.xrblNeedJoinOption.XDataBind = this.IsNeedJoinXDataBind;
                 this.xrblNeedJoinOption.RepeatDirection = RepeatDirection.Horizontal;

@@ -28,8 +28,8 @@ namespace BelteMex
         /// </summary>
         protected override void OnPreRender(EventArgs e)
         {
-            Helper.CheckHeader(Page);
-            Helper.RegisterEnv(Page);
+            Helper35.CheckHeader(Page);
+            Helper35.RegisterEnv(Page);
             base.OnPreRender(e);
         }
 
@@ -42,8 +42,8 @@ namespace BelteMex
             {
                 // Arguments in order: XType, NewItemID, the delete icon URL chosen by
                 // BPMSiteVersion, and the client click script.
-                sb.AppendFormat("<div class='BlockAdd BlockUser' alt='add'  ondataavailable=\"YZSoft.XForm.CommonFunc.StringListDataValid(this,'{0}','{1}','{2}');\" onclick=\"{3}\">", XType, NewItemID, Helper.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/DeleteContact.gif") : ResolveClientUrl("~/BPM/Images/DeleteContact.gif"), OnAddButtonClick);
-                sb.AppendFormat("<span id='" + this.ID + "_DisplayText'>" + DisplayText + "</span>", Helper.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/AddContact.gif") : ResolveClientUrl("~/BPM/Images/AddContact.gif"));
+                sb.AppendFormat("<div class='BlockAdd BlockUser' alt='add'  ondataavailable=\"YZSoft.XForm.CommonFunc.StringListDataValid(this,'{0}','{1}','{2}');\" onclick=\"{3}\">", XType, NewItemID, Helper35.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/DeleteContact.gif") : ResolveClientUrl("~/BPM/Images/DeleteContact.gif"), OnAddButtonClick);
+                sb.AppendFormat("<span id='" + this.ID + "_DisplayText'>" + DisplayText + "</span>", Helper35.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/AddContact.gif") : ResolveClientUrl("~/BPM/Images/AddContact.gif"));
             }
 
 

@@ -81,8 +81,8 @@ namespace BelteMex
 
         protected override void OnPreRender(EventArgs e)
         {
-            Helper.CheckHeader(Page);
-            Helper.RegisterEnv(Page);
+            Helper35.CheckHeader(Page);
+            Helper35.RegisterEnv(Page);
 
             // Text is replaced with DefaultTitle on every pre-render when one is set.
             if (!string.IsNullOrEmpty(DefaultTitle))

@@ -423,8 +423,8 @@ namespace BelteMex
         protected override void OnPreRender(EventArgs e)
         {
             // Registers the page header and environment script before the base pre-render.
-            Helper.CheckHeader(this.Page);
-            Helper.RegisterEnv(this.Page);
+            Helper35.CheckHeader(this.Page);
+            Helper35.RegisterEnv(this.Page);
             // A non-empty DefaultTitle replaces whatever Text holds on every request, including
             // posted values.
             if (!string.IsNullOrEmpty(this.DefaultTitle )) 			
@@ -481,10 +481,9 @@ namespace BelteMex
 			}
 			else 
 			{
-				if (!this.HiddenInput) 
+				if (this.HiddenInput) 
 				{
-					// Visible boxes always get a dotted border, replacing any border style set in
-					// markup.
+					// A dotted border marks a hidden box in the designer.
 					this.BorderStyle = BorderStyle.Dotted;
 				}
 				base.Render(writer);

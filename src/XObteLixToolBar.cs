@@ -2,14 +2,9 @@ using System.Data.Common;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using System.Worlflow;
-using Microsoft.Workflow.WFC;
-using Microsoft.Workflow.WFC.Client;
 using System.Security.Principal;
-using BPM.Cache;
 using BPM.Resources;
 using BPM.Client;
-using BPM.Loggin;
 
 namespace BelteMex
 {

@@ -5,14 +5,10 @@ using System.Web.UI.WebControls;
 using System.ComponentModel;
 using COSystemLib;
 using BPM;
-using XFormDesigner.Framework.Web;
 using XFormDesigner.Framework.Web.UI;
-using XFormDesigner.Framework.DesignLayer;
-using XFormDesigner.Framework.UserInterface.Drawing;
 using BPM.Client;
 using System.Web.UI.HtmlControls;
 using XFormDesigner.Framework.UserInterface;
-using XFormDesigner.Framework.DrawingLayer;
 
 
 namespace BelteMex

@@ -150,8 +150,8 @@ namespace BelteMex
         /// <param name="e">事件参数</param>
         protected override void OnPreRender(EventArgs e)
         {
-            XFormDesigner.Framework.Helper.CheckHeader(this.Page);
-            XFormDesigner.Framework.Helper.RegisterEnv(this.Page);
+            Helper35.CheckHeader(this.Page);
+            Helper35.RegisterEnv(this.Page);
 
             ClientScriptManager scriptManager = this.Page.ClientScript;
             // The message script is guarded with the include check but is registered as a startup
@@ -174,7 +174,7 @@ namespace BelteMex
             if (!scriptManager.IsClientScriptBlockRegistered(typeof(XBrowserButton), "BrowserBtnPopupWnd"))
             {
                 StringBuilder sbScript = new StringBuilder();
-                if (XFormDesigner.Framework.Helper.BPMSiteVersion != 1)
+                if (Helper35.BPMSiteVersion != 1)
                 {
                     sbScript.AppendLine("function BrowserBtnPopupWnd(obj,url,x,y,w,h) {");
                     sbScript.AppendLine("    var extParam = XFormShell.XFormAgent.ConvertDataSourceStringToURLParam(obj);");
