@@ -219,6 +219,9 @@ namespace BelteMex
         protected override void OnPreRender(EventArgs e)
         {
             Helper35.RegisterEnv(this.Page);
+            // The file ids post under the hidden box's name, not this control's, so the control
+            // asks for its post data.
+            this.Page.RegisterRequiresPostBack(this);
             base.OnPreRender(e);
         }
 
@@ -280,13 +283,13 @@ namespace BelteMex
 
         #region IPostBackDataHandler Members
         /// <summary>
-        /// The posted value under postDataKey replaces Text; a missing field sets it to null, which
+        /// The value posted by the hidden file-id box replaces Text; a missing field sets it to null, which
         /// Text then reads as an empty string. Returning true always asks for
         /// RaisePostDataChangedEvent, which does nothing.
         /// </summary>
         bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
-            string presentValue = postCollection[postDataKey];
+            string presentValue = postCollection[postDataKey + "_FileID"];
             this.Text = presentValue;
             return true;
         }

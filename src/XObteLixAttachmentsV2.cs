@@ -214,6 +214,9 @@ namespace BelteMex
         protected override void OnPreRender(EventArgs e)
         {
             Helper35.RegisterEnv(this.Page);
+            // The file ids post under the hidden box's name, not this control's, so the control
+            // asks for its post data.
+            this.Page.RegisterRequiresPostBack(this);
             base.OnPreRender(e);
         }
 
@@ -277,12 +280,12 @@ namespace BelteMex
 
         #region IPostBackDataHandler Members
         /// <summary>
-        /// The posted value replaces Text, and a missing field turns into an empty string.
+        /// The value posted by the hidden file-id box replaces Text, and a missing field turns into an empty string.
         /// Returning true always triggers the empty change event.
         /// </summary>
         bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
-            string presentValue = postCollection[postDataKey];
+            string presentValue = postCollection[postDataKey + "_FileID"];
             this.Text = presentValue;
             return true;
         }

@@ -22,7 +22,7 @@ namespace XFormDesigner.Framework.Web.UI
             set { ViewState["DisableCssClass"] = value; }
         }
 
-        /// <summary>Renders a hidden input in place of the box.</summary>
+        /// <summary>Renders a hidden input, with the box's own attributes, in place of the box.</summary>
         [DefaultValue(false)]
         public bool HiddenInput
         {
@@ -57,6 +57,7 @@ namespace XFormDesigner.Framework.Web.UI
             writer.AddAttribute(HtmlTextWriterAttribute.Value, Text);
             if (XDataBind.Length != 0)
                 writer.AddAttribute("XDataBind", XDataBind);
+            Attributes.AddAttributes(writer);
             writer.RenderBeginTag(HtmlTextWriterTag.Input);
             writer.RenderEndTag();
         }
