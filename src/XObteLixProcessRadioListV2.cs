@@ -974,26 +974,31 @@ namespace BelteMex
                 // Row order is fixed: options, then sub-options when present, then consign,
                 // indicate, and finally positions with urgency. Client script that walks this
                 // table relies on that order.
-                var rowIndex = tbOptions.Rows.Add(new TableRow());
+                var rowIndex = tbOptions.Rows.Count;
+                tbOptions.Rows.Add(new TableRow());
                 tbOptions.Rows[rowIndex].Cells.Add(new TableCell());
                 tbOptions.Rows[rowIndex].Cells[0].Controls.Add(tbBtnslContainer);
 
                 if (tbSubOptions != null)
                 {
-                    rowIndex = tbOptions.Rows.Add(new TableRow());
+                    rowIndex = tbOptions.Rows.Count;
+                    tbOptions.Rows.Add(new TableRow());
                     tbOptions.Rows[rowIndex].Cells.Add(new TableCell());
                     tbOptions.Rows[rowIndex].Cells[0].Controls.Add(tbSubOptions);
                 }
 
-                rowIndex = tbOptions.Rows.Add(new TableRow());
+                rowIndex = tbOptions.Rows.Count;
+                tbOptions.Rows.Add(new TableRow());
                 tbOptions.Rows[rowIndex].Cells.Add(new TableCell());
                 tbOptions.Rows[rowIndex].Cells[0].Controls.Add(tbCollContainer);
-                rowIndex = tbOptions.Rows.Add(new TableRow());
+                rowIndex = tbOptions.Rows.Count;
+                tbOptions.Rows.Add(new TableRow());
                 tbOptions.Rows[rowIndex].Cells.Add(new TableCell());
                 tbOptions.Rows[rowIndex].Cells[0].Controls.Add(tbInnerIndicate);
                 // rowIndex now points at the last row. The position table and the urgency table
                 // both place cells on this same row, positions first.
-                rowIndex = tbOptions.Rows.Add(new TableRow());
+                rowIndex = tbOptions.Rows.Count;
+                tbOptions.Rows.Add(new TableRow());
 
                 // The position picker is rendered only when there is a real choice, meaning more
                 // than one entry. A single position, or the single warning item added when the
@@ -1059,7 +1064,8 @@ namespace BelteMex
             tbUrgentLevel.Rows[0].Cells[1].Controls.Add(DdlUrgentLevel);
 
             //在rowIndex行上加一个单元格
-            var index = parentTable.Rows[rowIndex].Cells.Add(new TableCell());
+            var index = parentTable.Rows[rowIndex].Cells.Count;
+            parentTable.Rows[rowIndex].Cells.Add(new TableCell());
             parentTable.Rows[rowIndex].Cells[index].Controls.Add(tbUrgentLevel);
         }
 

@@ -1438,7 +1438,8 @@ namespace BelteMex
 
                 #endregion
 
-                int iRowIndex = tbOpts.Rows.Add(new TableRow());
+                int iRowIndex = tbOpts.Rows.Count;
+                tbOpts.Rows.Add(new TableRow());
                 tbOpts.Rows[iRowIndex].Cells.Add(new TableCell());
                 tbOpts.Rows[iRowIndex].Cells[0].Controls.Add(tbBtnsArea);
 
@@ -1450,15 +1451,18 @@ namespace BelteMex
                     tbOpts.Rows[iRowIndex].Cells[0].Controls.Add(tbSubBtns);
                 }
 
-                iRowIndex = tbOpts.Rows.Add(new TableRow());
+                iRowIndex = tbOpts.Rows.Count;
+                tbOpts.Rows.Add(new TableRow());
                 tbOpts.Rows[iRowIndex].Cells.Add(new TableCell());
                 tbOpts.Rows[iRowIndex].Cells[0].Controls.Add(tbConsignContainer);
 
-                iRowIndex = tbOpts.Rows.Add(new TableRow());
+                iRowIndex = tbOpts.Rows.Count;
+                tbOpts.Rows.Add(new TableRow());
                 tbOpts.Rows[iRowIndex].Cells.Add(new TableCell());
                 tbOpts.Rows[iRowIndex].Cells[0].Controls.Add(tbIndicateArea);
 
-                iRowIndex = tbOpts.Rows.Add(new TableRow());
+                iRowIndex = tbOpts.Rows.Count;
+                tbOpts.Rows.Add(new TableRow());
 
                 // The position picker is shown only when there is more than one entry. With a
                 // single position, the choice is implicit and the row holds only the urgency
@@ -1515,7 +1519,8 @@ namespace BelteMex
                 this.DdlUrgentLevel.Enabled = false;
             }
             tableUrgent.Rows[0].Cells[1].Controls.Add(DdlUrgentLevel);
-            int idx = parentTable.Rows[rowIndex].Cells.Add(new TableCell());
+            int idx = parentTable.Rows[rowIndex].Cells.Count;
+            parentTable.Rows[rowIndex].Cells.Add(new TableCell());
             parentTable.Rows[rowIndex].Cells[idx].Controls.Add(tableUrgent);
         }
 
