@@ -207,7 +207,7 @@ namespace BPM.Client
 
     public class BPMProcStep
     {
-        public bool Finished { get; private set; }
+        public bool Finished { get; set; }
         /// <summary>The step this one was sent back from; -1 when it was not sent back.</summary>
         public int RecedeFromStep { get; private set; }
         public string NodeName { get; private set; }
