@@ -16,6 +16,7 @@ namespace BelteMex
     /// attributes for the client form script.
     /// </summary>
     [ToolboxData("<{0}:XObteLixTextBox  runat=server></{0}:XObteLixTextBox>"), DefaultProperty("XDataBind")]
+    [TypeConverter(typeof(XObteLixTextBoxConverter))]
     public class XObteLixTextBox : TextBox
     {
         public XObteLixTextBox()
