@@ -1,7 +1,8 @@
 // Stand-in for the BPM server's client library (namespace BPM.Client). The BPM server is a
 // workflow engine and is not rebuilt: each call answers from a data file, App_Data/BPMData.xml
-// of the site (the appSetting BPMDataFile names another), as the server would for the signed-in
-// user. An id or name that the file does not hold fails with a BPMException naming it.
+// of the site (the appSetting BPMDataFile names another, relative to the application's folder),
+// as the server would for the signed-in user. An id or name that the file does not hold fails
+// with a BPMException naming it.
 using System;
 using System.Collections.ObjectModel;
 using System.Configuration;
@@ -9,7 +10,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Web;
-using System.Web.Hosting;
 using System.Web.UI;
 using System.Xml.Linq;
 
@@ -115,12 +115,9 @@ namespace BPM.Client
 
         private static XElement LoadData()
         {
+            // Relative to the application's folder: the site's root, or the designer's folder.
             string path = ConfigurationManager.AppSettings["BPMDataFile"] ?? "~/App_Data/BPMData.xml";
-            if (path.StartsWith("~"))
-            {
-                path = HostingEnvironment.IsHosted ? HostingEnvironment.MapPath(path) : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path.TrimStart('~', '/'));
-            }
-            return XElement.Load(path);
+            return XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path.StartsWith("~/") ? path.Substring(2) : path));
         }
     }
 
