@@ -283,8 +283,8 @@ namespace BelteMex
 
         #region IPostBackDataHandler Members
         /// <summary>
-        /// The value posted by the hidden file-id box replaces Text; a missing field sets it to null, which
-        /// Text then reads as an empty string. Returning true always asks for
+        /// The value posted by the hidden file-id box replaces Text; a missing field sets it to null,
+        /// which Text then reads as an empty string. Returning true always asks for
         /// RaisePostDataChangedEvent, which does nothing.
         /// </summary>
         bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)

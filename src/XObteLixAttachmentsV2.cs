@@ -280,8 +280,8 @@ namespace BelteMex
 
         #region IPostBackDataHandler Members
         /// <summary>
-        /// The value posted by the hidden file-id box replaces Text, and a missing field turns into an empty string.
-        /// Returning true always triggers the empty change event.
+        /// The value posted by the hidden file-id box replaces Text, and a missing field turns into
+        /// an empty string. Returning true always triggers the empty change event.
         /// </summary>
         bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
