@@ -84,7 +84,7 @@ namespace BPM.Client
         public Version GetGlobalObjectLastVersion(StoreZoneType zone, string processName)
         {
             Version[] versions = Data.Elements("Process")
-                .Where(p => NameCompare.EquName((string)p.Attribute("Name"), processName))
+                .Where(p => Is(p, "Name", processName))
                 .Select(p => new Version((string)p.Attribute("Version"))).ToArray();
             if (versions.Length == 0)
             {
@@ -98,17 +98,29 @@ namespace BPM.Client
             return NameCompare.EquName(account, _account);
         }
 
+        /// <summary>Whether an element's attribute holds the name, without regard to case.</summary>
+        internal static bool Is(XElement element, string attribute, string value)
+        {
+            return NameCompare.EquName((string)element.Attribute(attribute), value);
+        }
+
         internal static XElement Find(XElement data, string element, string attribute, string value)
         {
-            return data.Elements(element).FirstOrDefault(e => NameCompare.EquName((string)e.Attribute(attribute), value));
+            return data.Elements(element).FirstOrDefault(e => Is(e, attribute, value));
         }
 
         internal XElement Get(string element, string attribute, string value)
         {
-            XElement found = Find(Data, element, attribute, value);
+            return Get(element, value, e => Is(e, attribute, value));
+        }
+
+        /// <summary>The first element that matches; one that is not there fails, naming it.</summary>
+        internal XElement Get(string element, string name, Func<XElement, bool> match)
+        {
+            XElement found = Data.Elements(element).FirstOrDefault(match);
             if (found == null)
             {
-                throw new BPMException(element + " " + value + " does not exist.");
+                throw new BPMException(element + " " + name + " does not exist.");
             }
             return found;
         }
@@ -140,12 +152,8 @@ namespace BPM.Client
         /// </summary>
         public static PostInfo GetPostInfo(BPMConnection cnn, string processName, Version version, string owner)
         {
-            XElement process = cnn.Data.Elements("Process").FirstOrDefault(p =>
-                NameCompare.EquName((string)p.Attribute("Name"), processName) && new Version((string)p.Attribute("Version")) == version);
-            if (process == null)
-            {
-                throw new BPMException("Process " + processName + " " + version + " does not exist.");
-            }
+            XElement process = cnn.Get("Process", processName + " " + version, p =>
+                BPMConnection.Is(p, "Name", processName) && new Version((string)p.Attribute("Version")) == version);
             PostInfo info = new PostInfo();
             Fill(info, process);
             info.IsPostByAgent = !string.IsNullOrEmpty(owner) && !cnn.IsAccount(owner);
@@ -238,12 +246,8 @@ namespace BPM.Client
     {
         public static FormState GetFormStateBasicInfo(BPMConnection cnn, string formAppName, string formStateName)
         {
-            XElement state = cnn.Data.Elements("FormState").FirstOrDefault(s =>
-                NameCompare.EquName((string)s.Attribute("Application"), formAppName) && NameCompare.EquName((string)s.Attribute("Name"), formStateName));
-            if (state == null)
-            {
-                throw new BPMException("Form state " + formAppName + "/" + formStateName + " does not exist.");
-            }
+            XElement state = cnn.Get("FormState", formAppName + "/" + formStateName, s =>
+                BPMConnection.Is(s, "Application", formAppName) && BPMConnection.Is(s, "Name", formStateName));
             return new FormState
             {
                 Name = formStateName,
@@ -259,7 +263,7 @@ namespace BPM.Client
         public static DataColumnCollection GetExtColumns(BPMConnection cnn, string table)
         {
             DataTable columns = new DataTable(table);
-            foreach (XElement column in cnn.Data.Elements("ExtColumn").Where(c => NameCompare.EquName((string)c.Attribute("Table"), table)))
+            foreach (XElement column in cnn.Data.Elements("ExtColumn").Where(c => BPMConnection.Is(c, "Table", table)))
             {
                 columns.Columns.Add((string)column.Attribute("Name"));
             }
