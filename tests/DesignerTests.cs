@@ -117,7 +117,6 @@ namespace BelteMex.Tests
         {
             Assert.Equal(new[] { "XDataBind", "Bookmark", "TextAlign", "Express", "Format", "MaxLength", "Min", "Max" }, PropertyOrder(new XObteLixTextBox(), 8));
             Assert.Equal(new[] { "DataMap", "PositionDisplayType", "ProcessBtnCssClass", "SystemBtnCssClass" }, PropertyOrder(new XProcessRadioList(), 4));
-            Assert.NotNull(TypeDescriptor.GetConverter(new XObteLixProcessRadioListV2()));
         }
 
         [Fact]

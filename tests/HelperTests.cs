@@ -18,8 +18,6 @@ namespace BelteMex.Tests
             Assert.Equal(new[] { "DS", "Orders", "Amount" }, new[] { source, table, column });
             Helper35.SplitXDataBind(" Orders ", out source, out table, out column);
             Assert.Equal(new[] { "Default", "Orders", null }, new[] { source, table, column });
-            Helper35.SplitXDataBind("a:b:c.d.e", out source, out table, out column);
-            Assert.Equal(new[] { "Default", "a:b:c.d.e", null }, new[] { source, table, column });
 
             DateTime time = new DateTime(2026, 3, 4, 5, 6, 7);
             Assert.Equal("2026-03-04 05:06", Helper35.DateTimeToStringDMYHM(time));

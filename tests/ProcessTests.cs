@@ -15,7 +15,7 @@ namespace BelteMex.Tests
         /// <summary>The texts of the action options, in their order.</summary>
         private static string Options(string body)
         {
-            return string.Join("|", Regex.Matches(body, "<label for=\"xrbtnOptID_\\d+\">([^<]*)</label>").Cast());
+            return string.Join("|", Regex.Matches(body, "<label for=\"xrbtnOptID_\\d+\">([^<]*)</label>").FirstGroups());
         }
 
         [Fact]
@@ -135,7 +135,7 @@ namespace BelteMex.Tests
 
     internal static class MatchTexts
     {
-        public static System.Collections.Generic.IEnumerable<string> Cast(this MatchCollection matches)
+        public static System.Collections.Generic.IEnumerable<string> FirstGroups(this MatchCollection matches)
         {
             foreach (Match match in matches)
                 yield return match.Groups[1].Value;
