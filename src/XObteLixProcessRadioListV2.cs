@@ -1000,11 +1000,10 @@ namespace BelteMex
                 rowIndex = tbOptions.Rows.Count;
                 tbOptions.Rows.Add(new TableRow());
 
-                // The position picker is rendered only when there is a real choice, meaning more
-                // than one entry. A single position, or the single warning item added when the
-                // user has none, is not rendered, even though the options are disabled in the
-                // no-position case.
-                if (DdlOptPosition.Items.Count > 1)
+                // The position picker is rendered when there is a real choice, meaning more than
+                // one entry, or with the warning item added when the user has none, since the
+                // options are disabled then. A single position is not rendered.
+                if (DdlOptPosition.Items.Count > 1 || (mcOptPosition != null && mcOptPosition.Count == 0))
                 {
                     tbOptions.Rows[rowIndex].Cells.Add(new TableCell());
                     tbOptions.Rows[rowIndex].Cells[0].Controls.Add(tbPositionContainer);
@@ -1012,7 +1011,7 @@ namespace BelteMex
                     //加入办理岗位
                     TableCell tc = new TableCell();
                     tc.Style.Add(HtmlTextWriterStyle.Width, "10px");
-                    tbOptions.Rows[rowIndex].Cells.Add(new TableCell());
+                    tbOptions.Rows[rowIndex].Cells.Add(tc);
                 }
 
                 //写到最后，避免影响表格的其他子td的排列顺序

@@ -989,7 +989,7 @@ namespace BelteMex
                                                link,
                                                -1,
                                                -1);
-                                rdb.Attributes.Add("OnClickFunc", string.Format("SaveAsDraft(this,'{0}')", context.ProcessName));
+                                rdb.Attributes.Add("OnClickFunc", string.Format("SaveAsDraft(this,'{0}')", YZUtility.EncodeJsString(context.ProcessName)));
                                 rdb.Attributes.Add("name", "xrbtnOpt");
                                 arBtns.Add(rdb);
                             }
@@ -1352,9 +1352,8 @@ namespace BelteMex
 
                     selector.DataMap = this.DataMap;
                     // loginPositions is filled only for post without an agent, or for a start step
-                    // without an agent. This matches the condition above. In process model,
-                    // though, it stays null when the step is already finished, and the foreach
-                    // would then throw.
+                    // without an agent. This matches the condition above; a finished step has
+                    // already switched the form to read model, so it does not get here.
                     foreach (Member member in loginPositions)
                     {
                         string displayText;
@@ -1443,12 +1442,12 @@ namespace BelteMex
                 tbOpts.Rows[iRowIndex].Cells.Add(new TableCell());
                 tbOpts.Rows[iRowIndex].Cells[0].Controls.Add(tbBtnsArea);
 
-                // When sub-options exist, a second cell is added but tbSubBtns goes into the first
-                // cell, next to tbBtnsArea.
+                // When sub-options exist, a second cell is added and tbSubBtns goes into it, next
+                // to tbBtnsArea.
                 if (tbSubBtns != null)
                 {
                     tbOpts.Rows[iRowIndex].Cells.Add(new TableCell());
-                    tbOpts.Rows[iRowIndex].Cells[0].Controls.Add(tbSubBtns);
+                    tbOpts.Rows[iRowIndex].Cells[1].Controls.Add(tbSubBtns);
                 }
 
                 iRowIndex = tbOpts.Rows.Count;
@@ -1464,16 +1463,16 @@ namespace BelteMex
                 iRowIndex = tbOpts.Rows.Count;
                 tbOpts.Rows.Add(new TableRow());
 
-                // The position picker is shown only when there is more than one entry. With a
-                // single position, the choice is implicit and the row holds only the urgency
-                // table.
-                if (selector.Items.Count > 1)
+                // The position picker is shown when there is more than one entry, or the warning
+                // of a user without positions. With a single position, the choice is implicit and
+                // the row holds only the urgency table.
+                if (selector.Items.Count > 1 || (loginPositions != null && loginPositions.Count == 0))
                 {
                     tbOpts.Rows[iRowIndex].Cells.Add(new TableCell());
                     tbOpts.Rows[iRowIndex].Cells[0].Controls.Add(tmpBtns2);
                     TableCell cams = new TableCell();
                     cams.Style.Add(HtmlTextWriterStyle.Width, "10px");
-                    tbOpts.Rows[iRowIndex].Cells.Add(new TableCell());
+                    tbOpts.Rows[iRowIndex].Cells.Add(cams);
                 }
                 // The urgency level is not rendered for Indicate (read-and-mark) forms.
                 if (context.XFormModel != XFormModel.Indicate)

@@ -90,8 +90,10 @@ namespace BelteMex.Tests
 
             body = Get("ProcessV2.aspx", "model=PostModify&pn=请假&user=lisi");
             Assert.Equal(3, Regex.Matches(body, "<input id=\"xrbtnOptID_\\d\" type=\"radio\" name=\"xrbtnOptGroup\" disabled=\"disabled\"").Count);
+            Assert.Contains("<option value=\"您没有可以发起的岗位\">您没有可以发起的岗位</option>", body);
             body = Get("Process.aspx", "model=Post&pn=请假&app=请假申请&state=填写&user=lisi");
             Assert.Equal(3, Regex.Matches(body, "<span class=\"aspNetDisabled\"[^>]*><input id=\"xrbtnOptID_\\d\"").Count);
+            Assert.Contains("<option value=\"您没有可以发起的岗位\">您没有可以发起的岗位</option>", body);
         }
 
         [Fact]
