@@ -172,7 +172,7 @@ namespace BelteMex
         [DefaultValue(Enums.EViewRight.Default), Category("NewSee属性"), Description("搜索权限：Doc-发文(暂未启用),All-所有,Default-管理部门,Alls-所有但不包括停用部门下的操作员"), Browsable(true)]
         public Enums.EViewRight SearchRight
         {
-            // When unset, this returns All, not the Default named in the DefaultValue attribute.
+            // When unset, this returns Default, as the DefaultValue attribute says.
             get
             {
                 if (this.ViewState["SearchRight"] != null)
@@ -181,7 +181,7 @@ namespace BelteMex
                 }
                 else
                 {
-                    return Enums.EViewRight.All;
+                    return Enums.EViewRight.Default;
                 }
             }
             set { this.ViewState["SearchRight"] = value; }
@@ -421,7 +421,7 @@ namespace BelteMex
 
         /// <summary>
         /// With everything unset, this gives
-        /// {'ViewRight':'default','SearchRight':'all','IsDisplayFullName':false,'IsRolesLimit':false}.
+        /// {'ViewRight':'default','SearchRight':'default','IsDisplayFullName':false,'IsRolesLimit':false}.
         /// Enum names are lower-cased, and the client script matches these lower-case forms.
         /// </summary>
         private string GetOtherArgs()

@@ -228,11 +228,9 @@ namespace BelteMex
         {
             get
             {
-                // Without a stored value this returns All, although the designer default says
-                // Default. A property grid will therefore show All as a changed value, and
-                // resetting it writes Default into ViewState.
+                // Without a stored value this returns Default, the designer default.
                 if (this.ViewState["SearchSignerRight"] == null)
-                    return Enums.EViewRight.All;
+                    return Enums.EViewRight.Default;
                 else
                     return (Enums.EViewRight)this.ViewState["SearchSignerRight"];
             }
@@ -675,7 +673,7 @@ namespace BelteMex
             }
   
             // The options object carries the view right, the search right and the full-name flag,
-            // e.g. {'ViewRight':'default','SearchRight':'all','IsDisplayFullName':false}. The
+            // e.g. {'ViewRight':'default','SearchRight':'default','IsDisplayFullName':false}. The
             // value is passed unquoted as the last argument of the picker call.
             string otherArgs = this.GetOtherArgs();
             

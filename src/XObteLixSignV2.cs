@@ -132,7 +132,7 @@ namespace BelteMex {
         /// </summary>
         [Category("NewSee属性"), Description("搜索权限：Doc-发文(暂未启用),All-所有,Default-管理部门,Alls-所有但不包括停用部门下的操作员"), Browsable(true), DefaultValue(Enums.EViewRight.Default)]
         public Enums.EViewRight SearchSignerRight {
-            get { return ViewState["SearchSignerRight"] != null ? (Enums.EViewRight) ViewState["SearchSignerRight"] : Enums.EViewRight.All; }
+            get { return ViewState["SearchSignerRight"] != null ? (Enums.EViewRight) ViewState["SearchSignerRight"] : Enums.EViewRight.Default; }
             set { ViewState["SearchSignerRight"] = value; }
         }
 

@@ -55,9 +55,9 @@ namespace BelteMex.Tests
         {
             string body = Controls;
             Assert.Contains("<input type=\"hidden\" name=\"applicant_Account\" id=\"applicant_Account\" value=\"\" XDataBind=\"Leave.Account\" /><input XDataBind=\"Leave.Name\" DisableCssClass=\"textInputNewDisable\" type=\"text\" readonly=\"ReadOnly\" name=\"applicant_Person\" id=\"applicant_Person\" class=\"textInputNew SelectUser\"", body);
-            Assert.Contains("onclick=\"fPopGreenUserMono(this.previousSibling,this,false,{&#39;DepartmentID&#39;:&#39;dept_DepartmentID&#39;,&#39;DepartmentName&#39;:&#39;dept_Department&#39;,&#39;NeedFill&#39;:1},&#39;IncludeResign&#39;,{&#39;ViewRight&#39;:&#39;default&#39;,&#39;SearchRight&#39;:&#39;all&#39;,&#39;IsDisplayFullName&#39;:false,&#39;IsRolesLimit&#39;:false});\"", body);
+            Assert.Contains("onclick=\"fPopGreenUserMono(this.previousSibling,this,false,{&#39;DepartmentID&#39;:&#39;dept_DepartmentID&#39;,&#39;DepartmentName&#39;:&#39;dept_Department&#39;,&#39;NeedFill&#39;:1},&#39;IncludeResign&#39;,{&#39;ViewRight&#39;:&#39;default&#39;,&#39;SearchRight&#39;:&#39;default&#39;,&#39;IsDisplayFullName&#39;:false,&#39;IsRolesLimit&#39;:false});\"", body);
             Assert.Contains("<input type=\"hidden\" name=\"agents_Account\" id=\"agents_Account\" value=\"\" XDataBind=\"Leave.AgentAccounts\" />", body);
-            Assert.Contains("onclick=\"fPopGreenUserMore(agents_Account,agents_Person,false,&#39;IncludeResign&#39;,", body);
+            Assert.Contains("onclick=\"fPopGreenUserMore(agents_Account,agents_Person,false,&#39;IncludeResign&#39;,{&#39;ViewRight&#39;:&#39;default&#39;,&#39;SearchRight&#39;:&#39;default&#39;,", body);
         }
 
         [Fact]
@@ -77,8 +77,10 @@ namespace BelteMex.Tests
             Assert.Contains("XDataBind=\"Leave.NeedJoin\" onclick=\"javascript:XFormOnChange(this);\" /><label for=\"sign_NeedJoinOption_0\">是</label>", body);
             Assert.Contains("<span id=\"sign_lbl\" ProcessName=\"\" Bookmark=\"\" BookmarkType=\"comment\"></span>", body);
             Assert.Contains("<input type=\"hidden\" name=\"sign_Account\" id=\"sign_Account\" value=\"\" XDataBind=\"Leave.HandlerAccount\" DepartmentRange=\"D01\" />", body);
+            Assert.Contains("onclick=\"fPopGreenUserMono(sign_Account,sign_Person,false,{},&#39;IncludeResign&#39;,{&#39;ViewRight&#39;:&#39;default&#39;,&#39;SearchRight&#39;:&#39;default&#39;,", body);
             Assert.DoesNotContain("sign2_NeedJoinOption", body);
             Assert.Contains("<span id=\"sign2_lbl\" ProcessName=\"\" Bookmark=\"\" BookmarkType=\"comment\"></span>", body);
+            Assert.Contains("onclick=\"fPopGreenUserMono(sign2_Account,sign2_Person,false,{},&#39;IncludeResign&#39;,{&#39;ViewRight&#39;:&#39;default&#39;,&#39;SearchRight&#39;:&#39;default&#39;,", body);
         }
 
         [Fact]
