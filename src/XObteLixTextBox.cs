@@ -85,8 +85,8 @@ namespace BelteMex
             Helper35.CheckHeader(Page);
             Helper35.RegisterEnv(Page);
 
-            // Text is replaced with DefaultTitle on every pre-render when one is set.
-            if (!string.IsNullOrEmpty(DefaultTitle))
+            // An empty Text is filled with DefaultTitle when one is set.
+            if (!string.IsNullOrEmpty(DefaultTitle) && string.IsNullOrEmpty(Text))
                 Text = DefaultTitle;
 
             base.OnPreRender(e);

@@ -425,9 +425,8 @@ namespace BelteMex
             // Registers the page header and environment script before the base pre-render.
             Helper35.CheckHeader(this.Page);
             Helper35.RegisterEnv(this.Page);
-            // A non-empty DefaultTitle replaces whatever Text holds on every request, including
-            // posted values.
-            if (!string.IsNullOrEmpty(this.DefaultTitle )) 			
+            // A non-empty DefaultTitle fills an empty Text; a posted value is kept.
+            if (!string.IsNullOrEmpty(this.DefaultTitle ) && string.IsNullOrEmpty(this.Text)) 			
             {
                 this.Text=this.DefaultTitle;
             }

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 namespace BelteMex.Tests
@@ -92,9 +91,7 @@ namespace BelteMex.Tests
             Assert.Contains("<div xtype=\"attachment\" class=\"attach attach-msn\" id=\"files2\">", body);
             Assert.Contains("<input type=\"text\" name=\"files_FileID\" id=\"files_FileID\" XDataBind=\"Leave.Files\"", body);
 
-            string form = "__VIEWSTATE=" + HttpUtility.UrlEncode(Hidden(body, "__VIEWSTATE")) + "&__EVENTVALIDATION=" + HttpUtility.UrlEncode(Hidden(body, "__EVENTVALIDATION"))
-                + "&files_FileID=F1%2CF2&files2_FileID=F3";
-            body = site.Request("Controls.aspx", "", form).Body;
+            body = site.PostBack("Controls.aspx", body, "files_FileID=F1%2CF2&files2_FileID=F3").Body;
             Assert.Contains("<input type=\"text\" value=\"F1,F2\" name=\"files_FileID\" id=\"files_FileID\"", body);
             Assert.Contains("<input type=\"text\" value=\"F3\" name=\"files2_FileID\" id=\"files2_FileID\"", body);
         }
@@ -151,11 +148,6 @@ namespace BelteMex.Tests
             Assert.Contains("var JS_ServicePath='BPM/XMLService';", body);
             Assert.Contains("StringListDataValid(this,'user','newCopy','BPM/Images/DeleteContact.gif');", body);
             Assert.Contains("ShowDialog(url + extParam, 'BrowserBtnPopupWnd',w,h,obj);", body);
-        }
-
-        private static string Hidden(string body, string name)
-        {
-            return Regex.Match(body, "name=\"" + name + "\" id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
         }
     }
 }

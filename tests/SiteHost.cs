@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Hosting;
 
@@ -72,6 +73,18 @@ namespace BelteMex.Tests
             HttpRuntime.ProcessRequest(worker);
             worker.Done.WaitOne(TimeSpan.FromSeconds(60));
             return new SiteResponse { Status = worker.Status, Location = worker.Location, Body = output.ToString() };
+        }
+
+        /// <summary>POSTs fields back to a page, with the view state and event validation of the body it answered.</summary>
+        public SiteResponse PostBack(string page, string body, string fields)
+        {
+            foreach (string name in new[] { "__VIEWSTATE", "__EVENTVALIDATION" })
+            {
+                Match state = Regex.Match(body, "name=\"" + name + "\" id=\"" + name + "\" value=\"([^\"]*)\"");
+                if (state.Success)
+                    fields += "&" + name + "=" + HttpUtility.UrlEncode(state.Groups[1].Value);
+            }
+            return Request(page, "", fields);
         }
 
         private class Worker : SimpleWorkerRequest

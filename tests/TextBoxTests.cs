@@ -28,11 +28,18 @@ namespace BelteMex.Tests
         [Fact]
         public void HiddenInputDefaultTitleAndStepNamesOfBothVersions()
         {
-            string body = Site.Start("example").Request("TextBoxes.aspx").Body;
+            Site site = Site.Start("example");
+            string body = site.Request("TextBoxes.aspx").Body;
             Assert.Contains("<input type=\"hidden\" name=\"hidden\" id=\"hidden\" value=\"v1\" XDataBind=\"Doc.Code\" Express=\"a+b\" />", body);
             Assert.Contains("<input type=\"hidden\" name=\"hidden2\" id=\"hidden2\" value=\"v2\" XDataBind=\"Doc.Code2\" />", body);
             Assert.Contains("<textarea cols=\"20\" rows=\"2\" name=\"titled\" id=\"titled\" DefaultTile=\"请输入\" Min=\"0\" Max=\"0\" DisableBehavior=\"Disable\">\n请输入</textarea>", body.Replace("\r", ""));
             Assert.Contains("<textarea cols=\"20\" rows=\"2\" name=\"subject2\" id=\"subject2\" XDataBind=\"Doc.Subject2\" Class=\"textInputNew row1\" DisableCssClass=\"textInputNewDisable row1\" Min=\"0\" Max=\"0\" NeedInputStepNames=\",部门审批,\" DisableBehavior=\"Disable\">", body);
+            Assert.Matches("id=\"titled2\"[^>]*>\\s*请输入</textarea>", body);
+
+            // What the user typed over the title stays after a postback.
+            body = site.PostBack("TextBoxes.aspx", body, "titled=%E5%B7%B2%E5%A1%AB&titled2=%E5%B7%B2%E5%A1%AB2").Body;
+            Assert.Matches("id=\"titled\"[^>]*>\\s*已填</textarea>", body);
+            Assert.Matches("id=\"titled2\"[^>]*>\\s*已填2</textarea>", body);
         }
     }
 }

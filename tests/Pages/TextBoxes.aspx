@@ -7,6 +7,7 @@
         <bm:XObteLixTextBox ID="titled" runat="server" DefaultTitle="请输入" CssClass="" DisableCssClass="" />
         <bm:XObteLixTextBoxV2 ID="subject2" runat="server" XDataBind="Doc.Subject2" NeedInputStepNames=",部门审批" />
         <bm:XObteLixTextBoxV2 ID="hidden2" runat="server" HiddenInput="true" Text="v2" XDataBind="Doc.Code2" />
+        <bm:XObteLixTextBoxV2 ID="titled2" runat="server" DefaultTitle="请输入" />
     </form>
 </body>
 </html>
