@@ -89,9 +89,8 @@ namespace BelteMex
                 if (this.DefaultRowCount > 1)
                 {
                     string sScript = "ObteLix.Form.AutoSubTable.AddInitArgument({TableId:'" + this.ID + "_AutoTable',DefaultRowCount:" + this.DefaultRowCount + "});";
-                    // The script key is the same for every instance of this control, so with
-                    // several sub-tables on one page only the first registration is emitted.
-                    this.Page.ClientScript .RegisterStartupScript(this.Page.GetType(), "InitialArguments", sScript, true);
+                    // The script key names this table, so each sub-table on a page registers its own.
+                    this.Page.ClientScript .RegisterStartupScript(this.Page.GetType(), "InitialArguments" + this.UniqueID, sScript, true);
                 }
             }
             base.OnPreRender(e);

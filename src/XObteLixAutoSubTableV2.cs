@@ -98,7 +98,7 @@ namespace BelteMex
                 if (this.DefaultRowCount > 1)
                 {
                     string sScript = "ObteLix.Form.AutoSubTable.AddInitArgument({TableId:'" + this.ID + "_AutoTable',DefaultRowCount:" + this.DefaultRowCount + "});";
-                    this.Page.ClientScript.RegisterStartupScript(this.Page.GetType(), "InitialArguments", sScript, true);
+                    this.Page.ClientScript.RegisterStartupScript(this.Page.GetType(), "InitialArguments" + this.UniqueID, sScript, true);
                 }
             }
             base.OnPreRender(e);

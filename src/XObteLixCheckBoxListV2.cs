@@ -85,10 +85,9 @@ namespace BelteMex
             // Clearing is required because the same CheckBox instance is reused for every item;
             // without it attributes would carry over from the previous item.
             controlToRepeat.Attributes.Clear();//先把所有的属性清空
+            controlToRepeat.InputAttributes.Clear();
             foreach (string s in item.Attributes.Keys) //逐个加入所有的属性
             {
-                // InputAttributes is not cleared above, so keys set for an earlier item that this
-                // item lacks still appear on its input.
                 controlToRepeat.InputAttributes[s] = item.Attributes[s];
             }
             // The ID is the item index, so each input's client id differs per item and the posted

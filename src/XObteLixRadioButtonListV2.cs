@@ -98,9 +98,10 @@ namespace BelteMex
             int index = repeatIndex;
             ListItem item = Items[index];
 
-            // Clears outer attributes left over from the previous item, because the same control
+            // Clears the attributes left over from the previous item, because the same control
             // instance is reused for every index.
             radioButton.Attributes.Clear();
+            radioButton.InputAttributes.Clear();
 
             foreach (string key in item.Attributes.Keys)
             {

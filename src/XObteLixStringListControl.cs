@@ -49,7 +49,7 @@ namespace BelteMex
                 // Arguments in order: XType, NewItemID, the delete icon URL (path depends on
                 // BPMSiteVersion, 1 meaning the root Images folder) and the client click script.
                 sb.AppendFormat("<div class='BlockAdd BlockUser' alt='add'  ondataavailable=\"YZSoft.XForm.CommonFunc.StringListDataValid(this,'{0}','{1}','{2}');\" onclick=\"{3}\">", XType, NewItemID, Helper35.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/DeleteContact.gif") : ResolveClientUrl("~/BPM/Images/DeleteContact.gif"), OnAddButtonClick);
-                sb.AppendFormat("<span id='" + this.ID + "_DisplayText'>" + DisplayText + "</span>", Helper35.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/AddContact.gif") : ResolveClientUrl("~/BPM/Images/AddContact.gif"));
+                sb.AppendFormat("<span id='" + this.ID + "_DisplayText'>{1}</span>", Helper35.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/AddContact.gif") : ResolveClientUrl("~/BPM/Images/AddContact.gif"), DisplayText);
             }
         }
 
@@ -75,7 +75,8 @@ namespace BelteMex
 
             // Closing the add block here places the list after it, as a sibling, unlike the V2
             // control.
-            sb.Append("</div>");
+            if (AllowAdd)
+                sb.Append("</div>");
             sb.Append("<ul class='InputUL'>");
             sb.Append("</ul>");
 

@@ -43,7 +43,7 @@ namespace BelteMex
                 // Arguments in order: XType, NewItemID, the delete icon URL chosen by
                 // BPMSiteVersion, and the client click script.
                 sb.AppendFormat("<div class='BlockAdd BlockUser' alt='add'  ondataavailable=\"YZSoft.XForm.CommonFunc.StringListDataValid(this,'{0}','{1}','{2}');\" onclick=\"{3}\">", XType, NewItemID, Helper35.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/DeleteContact.gif") : ResolveClientUrl("~/BPM/Images/DeleteContact.gif"), OnAddButtonClick);
-                sb.AppendFormat("<span id='" + this.ID + "_DisplayText'>" + DisplayText + "</span>", Helper35.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/AddContact.gif") : ResolveClientUrl("~/BPM/Images/AddContact.gif"));
+                sb.AppendFormat("<span id='" + this.ID + "_DisplayText'>{1}</span>", Helper35.BPMSiteVersion == 1 ? ResolveClientUrl("~/Images/AddContact.gif") : ResolveClientUrl("~/BPM/Images/AddContact.gif"), DisplayText);
             }
 
 
@@ -70,7 +70,8 @@ namespace BelteMex
             // The list is written before the closing div, so it sits inside the add block.
             sb.Append("<ul class='InputUL'>");
             sb.Append("</ul>");
-            sb.Append("</div>");
+            if (AllowAdd)
+                sb.Append("</div>");
 
             writer.Write(sb.ToString());
         }

@@ -12,6 +12,12 @@ namespace BelteMex.Tests
             get { return Site.Start("example").Request("Controls.aspx").Body; }
         }
 
+        /// <summary>The test page Lists.aspx: lists whose items differ, lists without an add block, two sub-tables.</summary>
+        private static string Lists
+        {
+            get { return Site.Start("example").Request("Lists.aspx").Body; }
+        }
+
         /// <summary>The example as a version 2 site: BPMSiteVersion set, its files under ~/BPM.</summary>
         private static string ControlsOnVersion2
         {
@@ -45,8 +51,12 @@ namespace BelteMex.Tests
             Assert.Contains("<input id=\"kinds_0\" type=\"checkbox\" name=\"kinds$0\" onclick=\"javascript:XFormOnChange(this);check(this);\" XDataBind=\"Leave.Kinds\" Express=\"Leave.Days>0\" value=\"1\" />", body);
             Assert.Contains("<input id=\"kinds2_0\" type=\"checkbox\" name=\"kinds2$0\" XDataBind=\"Leave.Kinds2\" onclick=\"javascript:XFormOnChange(this);\" value=\"1\" />", body);
             Assert.Contains("<span id=\"urgent\" BookmarkType=\"radiolist\">", body);
-            Assert.Contains("XDataBind=\"Leave.Urgent\" DisableExpress=\"Leave.Done\" onclick=\"javascript:XFormOnChange(this);warn();\" /><label for=\"urgent_1\">紧急</label>", body);
+            Assert.Contains("onclick=\"javascript:XFormOnChange(this);warn();\" XDataBind=\"Leave.Urgent\" DisableExpress=\"Leave.Done\" /><label for=\"urgent_1\">紧急</label>", body);
             Assert.Contains("XDataBind=\"Leave.Urgent2\" onclick=\"javascript:XFormOnChange(this);\" /><label for=\"urgent2_0\">一般</label>", body);
+
+            body = Lists;
+            Assert.Contains("<input id=\"marks_1\" type=\"checkbox\" name=\"marks$1\" onclick=", body);
+            Assert.Contains("<input id=\"marks2_1\" type=\"checkbox\" name=\"marks2$1\" onclick=", body);
         }
 
         [Fact]
@@ -106,6 +116,10 @@ namespace BelteMex.Tests
             Assert.Contains("ObteLix.Form.AutoSubTable.AddInitArgument({TableId:'details_AutoTable',DefaultRowCount:2});", body);
             Assert.Contains("<tr><td class=\"oddInnerTd\">金额</td ><td ><textarea cols=\"20\" rows=\"2\" name=\"detailAmount\"", body);
             Assert.DoesNotContain("details2_AutoTable',DefaultRowCount", body);
+
+            body = Lists;
+            foreach (string table in new[] { "rows_AutoTable',DefaultRowCount:2", "rows2_AutoTable',DefaultRowCount:3", "rows3_AutoTable',DefaultRowCount:2", "rows4_AutoTable',DefaultRowCount:2" })
+                Assert.Contains("AddInitArgument({TableId:'" + table + "});", body);
         }
 
         [Fact]
@@ -115,6 +129,7 @@ namespace BelteMex.Tests
             Assert.Contains("<div id=\"copyTo\" class=\"StringList\">", body);
             Assert.Contains("StringListDataValid(this,'user','newCopy','Images/DeleteContact.gif');\" onclick=\"addCopy(this);\"><span id='copyTo_DisplayText'>添加</span></div><ul class='InputUL'></ul>", body);
             Assert.Contains("<span id='copyTo2_DisplayText'>添加</span><ul class='InputUL'></ul></div>", body);
+            Assert.Matches("<div id=\"readers\" class=\"StringList\">\\s*<ul class='InputUL'></ul>\\s*</div>\\s*<div id=\"readers2\" class=\"StringList\">\\s*<ul class='InputUL'></ul>\\s*</div>\\s*<table", Lists);
         }
 
         [Fact]
