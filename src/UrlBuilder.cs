@@ -131,9 +131,9 @@ namespace BelteMex
                 foreach (string pair in pairs)
                 {
                     // Only the first "=" is treated as the split point: for "a=b=c" the value kept
-                    // is "b". A repeated key keeps its last value, and StringDictionary stores
+                    // is "b=c". A repeated key keeps its last value, and StringDictionary stores
                     // keys in lower case.
-                    string[] parts = pair.Split(new char[] { '=' });
+                    string[] parts = pair.Split(new char[] { '=' }, 2);
                     // A key with no "=" is stored with an empty value, so GetQueryString leaves it
                     // out.
                     _queryString[parts[0]] = parts.Length > 1 ? parts[1] : String.Empty;

@@ -26,6 +26,10 @@ namespace BelteMex.Tests
             SiteResponse response = Example.Request("Default.aspx", "page=9");
             Assert.Equal(302, response.Status);
             Assert.Equal("/Default.aspx?page=5", response.Location);
+
+            // A query value that holds "=" itself, such as padded base64, is kept whole.
+            response = Example.Request("Default.aspx", "page=9&k=YQ==");
+            Assert.Contains("k=YQ==", response.Location);
         }
     }
 }
