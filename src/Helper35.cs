@@ -347,7 +347,7 @@ namespace BelteMex
 
                 UIStrings uiStrings = new UIStrings();
                 StringBuilder sb = new StringBuilder();
-                sb.AppendLine("var XFormShellInstallFailWarn='" + uiStrings["XFormShellInstallFailWarn"] + "';");
+                sb.AppendLine("var XFormShellInstallFailWarn='" + YZUtility.EncodeJsString(uiStrings["XFormShellInstallFailWarn"]) + "';");
                 sb.AppendLine("XFormShellInitCheck();");
                 // Startup script runs after the page body, so the object element and XForm.js are
                 // in place when the init check runs.
