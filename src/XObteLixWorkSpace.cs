@@ -24,69 +24,69 @@ namespace BelteMex
     public class XObteLixWorkSpace : CompositeControl
     {
         #region 界面显示事件区
-        private XTextBox xtb;
-        private HtmlInputButton hIbn;
-        private HtmlInputButton hIbn2;
-        private HtmlInputHidden hIhn;
-        private XTextBox xtb2;
-        private XObteLixAttachments xnsa;
-        private XProcessRadioList xprl;
+        private XTextBox xtbxFileSubject;
+        private HtmlInputButton btnCreateDoc;
+        private HtmlInputButton btnDelDoc;
+        private HtmlInputHidden hdnFileTemplate;
+        private XTextBox xtbxFileFullName;
+        private XObteLixAttachments attachments;
+        private XProcessRadioList processList;
 
-        private XCheckBox xcb;
-        private XCheckBox xcb2;
-        private XCheckBox xcb3;
+        private XCheckBox xcbxIMWake;
+        private XCheckBox xcbxEMailWake;
+        private XCheckBox xcbxSMSWake;
 
         protected override void CreateChildControls() 
         {
             // Clears first so a rebuild does not add a duplicate set of children with the same
             // IDs.
             this.Controls.Clear();
-            xtb = new XTextBox();
-            xtb.ID = "xtbxFileSubject";
-            xtb.DisableCssClass = "textInputNewDisable OnlineDoc_FileSubject";
-            xtb.Text = "";
-            xtb.CssClass = "textInputNew OnlineDoc_FileSubject";
-            xtb.Style.Add("width", "50%");
-			this.Controls.Add(xtb);
+            xtbxFileSubject = new XTextBox();
+            xtbxFileSubject.ID = "xtbxFileSubject";
+            xtbxFileSubject.DisableCssClass = "textInputNewDisable OnlineDoc_FileSubject";
+            xtbxFileSubject.Text = "";
+            xtbxFileSubject.CssClass = "textInputNew OnlineDoc_FileSubject";
+            xtbxFileSubject.Style.Add("width", "50%");
+			this.Controls.Add(xtbxFileSubject);
 
-            hIbn = new HtmlInputButton();
-            hIbn.ID = "btnCreateDoc";
-            hIbn.Value = "起草新文档";
-			hIbn.Attributes.Add("class", "button buttonHid");
+            btnCreateDoc = new HtmlInputButton();
+            btnCreateDoc.ID = "btnCreateDoc";
+            btnCreateDoc.Value = "起草新文档";
+			btnCreateDoc.Attributes.Add("class", "button buttonHid");
 			// These attributes name the sibling controls by ID for client script, so the child IDs
 			// below must stay in step with them.
-			hIbn.Attributes.Add("fordel", "btnDelDoc");
-			hIbn.Attributes.Add("forfilesubject", "xtbxFileSubject");
-			hIbn.Attributes.Add("forfilefullname", "xtbxFileFullName");
-			hIbn.Attributes.Add("forfiletemplate", "hdnFileTemplate");
-			hIbn.Attributes.Add("style", "Background:#72A00F;Color:#FFFFFF");
-			this.Controls.Add(hIbn);
+			btnCreateDoc.Attributes.Add("fordel", "btnDelDoc");
+			btnCreateDoc.Attributes.Add("forfilesubject", "xtbxFileSubject");
+			btnCreateDoc.Attributes.Add("forfilefullname", "xtbxFileFullName");
+			btnCreateDoc.Attributes.Add("forfiletemplate", "hdnFileTemplate");
+			btnCreateDoc.Attributes.Add("style", "Background:#72A00F;Color:#FFFFFF");
+			this.Controls.Add(btnCreateDoc);
 
-            hIbn2 = new HtmlInputButton();
-            hIbn2.ID = "btnDelDoc";
-            hIbn2.Value = "删除";
-			hIbn2.Attributes.Add("class", "button buttonHid");
-            this.Controls.Add(hIbn2);
+            btnDelDoc = new HtmlInputButton();
+            btnDelDoc.ID = "btnDelDoc";
+            btnDelDoc.Value = "删除";
+			btnDelDoc.Attributes.Add("class", "button buttonHid");
+            this.Controls.Add(btnDelDoc);
 
-            hIhn = new HtmlInputHidden();
-            hIhn.ID = "hdnFileTemplate";
-            hIhn.Value = "";
-            this.Controls.Add(hIhn);
+            hdnFileTemplate = new HtmlInputHidden();
+            hdnFileTemplate.ID = "hdnFileTemplate";
+            hdnFileTemplate.Value = "";
+            this.Controls.Add(hdnFileTemplate);
 
-            xtb2 = new XTextBox();
-            xtb2.ID = "xtbxFileFullName";
-            xtb2.HiddenInput=true;
-            this.Controls.Add(xtb2);
+            xtbxFileFullName = new XTextBox();
+            xtbxFileFullName.ID = "xtbxFileFullName";
+            xtbxFileFullName.HiddenInput=true;
+            this.Controls.Add(xtbxFileFullName);
 
-            xnsa = new XObteLixAttachments();
-            xnsa.ID = "XObteLixAttachments1";
-			xnsa.ToolTip = "添加附件";
-            this.Controls.Add(xnsa); 
+            attachments = new XObteLixAttachments();
+            attachments.ID = "XObteLixAttachments1";
+			attachments.ToolTip = "添加附件";
+            this.Controls.Add(attachments); 
 
 
-            xprl = new XProcessRadioList();
-            xprl.ID = "XProcessRadioList1";
-            this.Controls.Add(xprl);
+            processList = new XProcessRadioList();
+            processList.ID = "XProcessRadioList1";
+            this.Controls.Add(processList);
 
             // System parameter 100807 with sub-keys 1, 2 and 3 decides whether each notification
             // option is shown; a value other than "1" hides that option but still renders it.
@@ -96,27 +96,27 @@ namespace BelteMex
             bool showEMail = spv.getParamValue("100807", "2").Equals("1");
             bool showSms = spv.getParamValue("100807", "3").Equals("1");
 
-            xcb = new XCheckBox();
-            xcb.ID = "xcbxIMWake";
-            xcb.Text = "即时消息";
+            xcbxIMWake = new XCheckBox();
+            xcbxIMWake.ID = "xcbxIMWake";
+            xcbxIMWake.Text = "即时消息";
             // Instant message is checked by default; the email and SMS options start unchecked,
             // and SMS cannot be changed.
-            xcb.Checked = true;
-            if (!showIM) { xcb.Style.Add("display", "none");}
-            this.Controls.Add(xcb);
+            xcbxIMWake.Checked = true;
+            if (!showIM) { xcbxIMWake.Style.Add("display", "none");}
+            this.Controls.Add(xcbxIMWake);
 
-            xcb2 = new XCheckBox();
-            xcb2.ID = "xcbxEMailWake";
-            xcb2.Text = "电子邮件";
-            if (!showEMail) { xcb2.Style.Add("display", "none"); }
-            this.Controls.Add(xcb2);
+            xcbxEMailWake = new XCheckBox();
+            xcbxEMailWake.ID = "xcbxEMailWake";
+            xcbxEMailWake.Text = "电子邮件";
+            if (!showEMail) { xcbxEMailWake.Style.Add("display", "none"); }
+            this.Controls.Add(xcbxEMailWake);
 
-            xcb3 = new XCheckBox();
-            xcb3.ID = "xcbxSMSWake";
-            xcb3.Enabled = false;
-            xcb3.Text = "手机短信";
-            if (!showSms) { xcb3.Style.Add("display", "none"); }
-            this.Controls.Add(xcb3);
+            xcbxSMSWake = new XCheckBox();
+            xcbxSMSWake.ID = "xcbxSMSWake";
+            xcbxSMSWake.Enabled = false;
+            xcbxSMSWake.Text = "手机短信";
+            if (!showSms) { xcbxSMSWake.Style.Add("display", "none"); }
+            this.Controls.Add(xcbxSMSWake);
 
 
             this.ChildControlsCreated = true;
@@ -138,13 +138,13 @@ namespace BelteMex
                 EnsureChildControls();
                 // Each binding property reads its own ViewState copy first and falls back to the
                 // child control's value; the setter writes both so they stay equal.
-                string result = (ViewState["FileSubjectXDataBind"] != null) ? (string)ViewState["FileSubjectXDataBind"] : xtb.XDataBind;
+                string result = (ViewState["FileSubjectXDataBind"] != null) ? (string)ViewState["FileSubjectXDataBind"] : xtbxFileSubject.XDataBind;
                 return result;
             }
             set
             {
                 EnsureChildControls();
-                xtb.XDataBind = value;
+                xtbxFileSubject.XDataBind = value;
                 ViewState["FileSubjectXDataBind"] = value;
             }
         }
@@ -160,13 +160,13 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["AttachmentXDataBind"] != null) ? (string)ViewState["AttachmentXDataBind"] :  xnsa.XDataBind;
+                string result = (ViewState["AttachmentXDataBind"] != null) ? (string)ViewState["AttachmentXDataBind"] :  attachments.XDataBind;
                 return result;
             }
             set
             {
                 EnsureChildControls();
-                xnsa.XDataBind = value;
+                attachments.XDataBind = value;
                 ViewState["AttachmentXDataBind"] = value;
             }
         }
@@ -182,13 +182,13 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["FileFullNameXDataBind"] != null) ? (string)ViewState["FileFullNameXDataBind"] : xtb2.XDataBind;
+                string result = (ViewState["FileFullNameXDataBind"] != null) ? (string)ViewState["FileFullNameXDataBind"] : xtbxFileFullName.XDataBind;
                 return result;
             }
             set
             {
                 EnsureChildControls();
-                xtb2.XDataBind = value;
+                xtbxFileFullName.XDataBind = value;
                 ViewState["FileFullNameXDataBind"] = value;
             }
         }
@@ -204,13 +204,13 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["IMWakeXDataBind"] != null) ? (string)ViewState["IMWakeXDataBind"] : xcb.XDataBind;
+                string result = (ViewState["IMWakeXDataBind"] != null) ? (string)ViewState["IMWakeXDataBind"] : xcbxIMWake.XDataBind;
                 return result;
             }
             set
             {
                 EnsureChildControls();
-                xcb.XDataBind = value;
+                xcbxIMWake.XDataBind = value;
                 ViewState["IMWakeXDataBind"] = value;
             }
         }
@@ -225,13 +225,13 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["EMailWakeXDataBind"] != null) ? (string)ViewState["EMailWakeXDataBind"] : xcb2.XDataBind;
+                string result = (ViewState["EMailWakeXDataBind"] != null) ? (string)ViewState["EMailWakeXDataBind"] : xcbxEMailWake.XDataBind;
                 return result;
             }
             set
             {
                 EnsureChildControls();
-                xcb2.XDataBind = value;
+                xcbxEMailWake.XDataBind = value;
                 ViewState["EMailWakeXDataBind"] = value;
             }
         }
@@ -247,13 +247,13 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["SMSWakeXDataBind"] != null) ? (string)ViewState["SMSWakeXDataBind"] : xcb3.XDataBind;
+                string result = (ViewState["SMSWakeXDataBind"] != null) ? (string)ViewState["SMSWakeXDataBind"] : xcbxSMSWake.XDataBind;
                 return result;
             }
             set
             {
                 EnsureChildControls();
-                xcb3.XDataBind = value;
+                xcbxSMSWake.XDataBind = value;
                 ViewState["SMSWakeXDataBind"] = value;
             }
         }
@@ -277,7 +277,7 @@ namespace BelteMex
             set
             {
                 EnsureChildControls();
-                xprl.SubRadioBtnValue = value;
+                processList.SubRadioBtnValue = value;
                 ViewState["SubRadioBtnValue"] = value;
             }
         }
@@ -345,15 +345,15 @@ namespace BelteMex
             writer.Write("          <div class=\"divFileTop\">附件</div> \r\n");
             writer.Write("          <div class=\"divFileList\"> \r\n");
             //附件----开始
-            xtb.RenderControl(writer);
-            hIbn.RenderControl(writer);
-            hIbn2.RenderControl(writer);
-            hIhn.RenderControl(writer);
-            xtb2.RenderControl(writer);
+            xtbxFileSubject.RenderControl(writer);
+            btnCreateDoc.RenderControl(writer);
+            btnDelDoc.RenderControl(writer);
+            hdnFileTemplate.RenderControl(writer);
+            xtbxFileFullName.RenderControl(writer);
             writer.Write("          </div> \r\n");
             
             writer.Write("          <div class=\"divFileList\"> \r\n");
-            xnsa.RenderControl(writer);
+            attachments.RenderControl(writer);
             writer.Write("          </div> \r\n");
             writer.Write("      </div> \r\n");
 
@@ -363,13 +363,13 @@ namespace BelteMex
 
             writer.Write("<div id=\"" + this.ID + "_divOpt\"> \r\n");
             writer.Write("  <p> \r\n");
-            xprl.RenderControl(writer);
+            processList.RenderControl(writer);
             writer.Write("  </p> \r\n");
             writer.Write("  <p id=\"pWakeType\" style=\"padding-left:5px;\"> \r\n");
             writer.Write("      提醒方式：");
-            xcb.RenderControl(writer);
-            xcb2.RenderControl(writer);
-            xcb3.RenderControl(writer);
+            xcbxIMWake.RenderControl(writer);
+            xcbxEMailWake.RenderControl(writer);
+            xcbxSMSWake.RenderControl(writer);
             writer.Write("  </p> \r\n");
             writer.Write("  <div> \r\n");
             writer.Write("      <div id=\"divCurrStep\"  ></div> \r\n");

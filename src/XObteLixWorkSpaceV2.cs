@@ -22,45 +22,45 @@ namespace BelteMex
         /// <summary>
         /// 起草新文档用到的文件及主题名称输入控件
         /// </summary>
-        private XTextBox xtb = null;
+        private XTextBox xtbxFileSubject = null;
 
         /// <summary>
         /// 起草新文档按钮
         /// </summary>
-        private HtmlInputButton hIbn = null;
+        private HtmlInputButton btnCreateDoc = null;
 
         /// <summary>
         /// 删除按钮
         /// </summary>
-        private HtmlInputButton hIbn2 = null;
+        private HtmlInputButton btnDelDoc = null;
 
         /// <summary>
         /// 隐藏控件（存放文件模板的ID）
         /// </summary>
-        private HtmlInputHidden hIhn = null;
+        private HtmlInputHidden hdnFileTemplate = null;
 
-        private XTextBox xtb2 = null;
+        private XTextBox xtbxFileFullName = null;
 
-        private XObteLixAttachmentsV2 xnsa = null;
+        private XObteLixAttachmentsV2 attachments = null;
 
-        private XObteLixProcessRadioListV2 xprl = null;
+        private XObteLixProcessRadioListV2 processList = null;
 
         /// <summary>
         /// 即时消息CheckBox
         /// </summary>
-        private XCheckBox xcb = null;
+        private XCheckBox xcbxIMWake = null;
 
         /// <summary>
         /// 电子邮件CheckBox
         /// </summary>
-        private XCheckBox xcb2 = null;
+        private XCheckBox xcbxEMailWake = null;
 
         /// <summary>
         /// 手机短信CheckBox
         /// </summary>
-        private XCheckBox xcb3 = null;
+        private XCheckBox xcbxSMSWake = null;
 
-        private XObteLixToolBarV2 xnstb; 
+        private XObteLixToolBarV2 toolBar; 
 
         /// <summary>
         /// 创建控件子控件
@@ -71,78 +71,78 @@ namespace BelteMex
             // would collide on the fixed IDs below.
             Controls.Clear();
 
-            xnstb = new XObteLixToolBarV2();
-            xnstb.ID = "xnstb1";
-            this.Controls.Add(xnstb);
+            toolBar = new XObteLixToolBarV2();
+            toolBar.ID = "xnstb1";
+            this.Controls.Add(toolBar);
             
-            xtb = new XTextBox();
-            xtb.ID = "xtbxFileSubject";
-            xtb.DisableCssClass = "textInputNewDisable OnlineDoc_FileSubject";
-            xtb.Text = "";
-            xtb.CssClass = "textInputNew OnlineDoc_FileSubject";
-            xtb.Style.Add("width","50%");            
-            this.Controls.Add(xtb);
+            xtbxFileSubject = new XTextBox();
+            xtbxFileSubject.ID = "xtbxFileSubject";
+            xtbxFileSubject.DisableCssClass = "textInputNewDisable OnlineDoc_FileSubject";
+            xtbxFileSubject.Text = "";
+            xtbxFileSubject.CssClass = "textInputNew OnlineDoc_FileSubject";
+            xtbxFileSubject.Style.Add("width","50%");            
+            this.Controls.Add(xtbxFileSubject);
 
-            hIbn = new HtmlInputButton();
-            hIbn.ID = "btnCreateDoc";
-            hIbn.Value = "起草新文档";
-            hIbn.Attributes.Add("class","button buttonHid");
+            btnCreateDoc = new HtmlInputButton();
+            btnCreateDoc.ID = "btnCreateDoc";
+            btnCreateDoc.Value = "起草新文档";
+            btnCreateDoc.Attributes.Add("class","button buttonHid");
             // The client script finds its companion elements through these attribute values, so
             // they must match the IDs given to the delete button, subject box, full-name box and
             // template hidden field below; renaming any of those IDs without changing the matching
             // attribute breaks the link.
-            hIbn.Attributes.Add("fordel","btnDelDoc");
-            hIbn.Attributes.Add("forfilesubject","xtbxFileSubject");
-            hIbn.Attributes.Add("forfilefullname","xtbxFileFullName");
-            hIbn.Attributes.Add("forfiletemplate","hdnFileTemplate");
-            hIbn.Attributes.Add("style","Background:#72A00F;Color:#FFFFFF");
-            this.Controls.Add(hIbn);
+            btnCreateDoc.Attributes.Add("fordel","btnDelDoc");
+            btnCreateDoc.Attributes.Add("forfilesubject","xtbxFileSubject");
+            btnCreateDoc.Attributes.Add("forfilefullname","xtbxFileFullName");
+            btnCreateDoc.Attributes.Add("forfiletemplate","hdnFileTemplate");
+            btnCreateDoc.Attributes.Add("style","Background:#72A00F;Color:#FFFFFF");
+            this.Controls.Add(btnCreateDoc);
 
-            hIbn2 = new HtmlInputButton();
-            hIbn2.ID = "btnDelDoc";
-            hIbn2.Value = "删除";
-            hIbn2.Attributes.Add("class","button buttonHid");
-            this.Controls.Add(hIbn2);
+            btnDelDoc = new HtmlInputButton();
+            btnDelDoc.ID = "btnDelDoc";
+            btnDelDoc.Value = "删除";
+            btnDelDoc.Attributes.Add("class","button buttonHid");
+            this.Controls.Add(btnDelDoc);
 
-            hIhn = new HtmlInputHidden();
-            hIhn.ID = "hdnFileTemplate";
-            hIhn.Value = "";
-            this.Controls.Add(hIhn);
+            hdnFileTemplate = new HtmlInputHidden();
+            hdnFileTemplate.ID = "hdnFileTemplate";
+            hdnFileTemplate.Value = "";
+            this.Controls.Add(hdnFileTemplate);
 
-            xtb2 = new XTextBox();
-            xtb2.ID = "xtbxFileFullName";
+            xtbxFileFullName = new XTextBox();
+            xtbxFileFullName.ID = "xtbxFileFullName";
             // Holds the online document's full path without showing it; bound through
             // FileFullNameXDataBind.
-            xtb2.HiddenInput = true;
-            this.Controls.Add(xtb2);
+            xtbxFileFullName.HiddenInput = true;
+            this.Controls.Add(xtbxFileFullName);
 
-            xnsa = new XObteLixAttachmentsV2();
-            xnsa.ID = "XObteLixAttachments1";
-            xnsa.ToolTip = "添加附件";
-            this.Controls.Add(xnsa);
+            attachments = new XObteLixAttachmentsV2();
+            attachments.ID = "XObteLixAttachments1";
+            attachments.ToolTip = "添加附件";
+            this.Controls.Add(attachments);
 
-            xprl = new XObteLixProcessRadioListV2();
-            xprl.ID = "XProcessRadioList1";            
-            this.Controls.Add(xprl);
+            processList = new XObteLixProcessRadioListV2();
+            processList.ID = "XProcessRadioList1";            
+            this.Controls.Add(processList);
 
-            xcb = new XCheckBox();
-            xcb.ID = "xcbxIMWake";
-            xcb.Text = "即时消息";
+            xcbxIMWake = new XCheckBox();
+            xcbxIMWake.ID = "xcbxIMWake";
+            xcbxIMWake.Text = "即时消息";
             // Instant-message reminder is on by default; e-mail starts off.
-            xcb.Checked = true;
-            this.Controls.Add(xcb);
+            xcbxIMWake.Checked = true;
+            this.Controls.Add(xcbxIMWake);
 
-            xcb2 = new XCheckBox();
-            xcb2.ID = "xcbxEMailWake";
-            xcb2.Text = "电子邮件";
-            this.Controls.Add(xcb2);
+            xcbxEMailWake = new XCheckBox();
+            xcbxEMailWake.ID = "xcbxEMailWake";
+            xcbxEMailWake.Text = "电子邮件";
+            this.Controls.Add(xcbxEMailWake);
 
-            xcb3 = new XCheckBox();
-            xcb3.ID = "xcbxSMSWake";
+            xcbxSMSWake = new XCheckBox();
+            xcbxSMSWake.ID = "xcbxSMSWake";
             // The SMS reminder is rendered but cannot be changed by the user.
-            xcb3.Enabled = false;
-            xcb3.Text = "手机短信";
-            this.Controls.Add(xcb3);
+            xcbxSMSWake.Enabled = false;
+            xcbxSMSWake.Text = "手机短信";
+            this.Controls.Add(xcbxSMSWake);
 
 
             // Marks creation as done so that EnsureChildControls, called by every property
@@ -161,12 +161,12 @@ namespace BelteMex
                 // The ViewState value takes precedence over the child's own binding. The setter
                 // writes both, so they only differ when ViewState has been cleared or was never
                 // set.
-                return this.ViewState["FileSubjectXDataBind"] != null ? (string)this.ViewState["FileSubjectXDataBind"] : xtb.XDataBind;
+                return this.ViewState["FileSubjectXDataBind"] != null ? (string)this.ViewState["FileSubjectXDataBind"] : xtbxFileSubject.XDataBind;
             }
             set
             {
                 EnsureChildControls();
-                xtb.XDataBind = value;
+                xtbxFileSubject.XDataBind = value;
                 this.ViewState["FileSubjectXDataBind"] = value;
             }
 
@@ -178,12 +178,12 @@ namespace BelteMex
         {
             get {
                 EnsureChildControls();
-                return this.ViewState["AttachmentXDataBind"] != null ? (string)this.ViewState["AttachmentXDataBind"] : xnsa.XDataBind;
+                return this.ViewState["AttachmentXDataBind"] != null ? (string)this.ViewState["AttachmentXDataBind"] : attachments.XDataBind;
             }
             set
             {
                 EnsureChildControls();
-                xnsa.XDataBind = value;
+                attachments.XDataBind = value;
                 this.ViewState["AttachmentXDataBind"] = value;
             }
         }
@@ -194,12 +194,12 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                return this.ViewState["FileFullNameXDataBind"] != null ? (string)this.ViewState["FileFullNameXDataBind"] : xtb2.XDataBind;
+                return this.ViewState["FileFullNameXDataBind"] != null ? (string)this.ViewState["FileFullNameXDataBind"] : xtbxFileFullName.XDataBind;
             }
             set
             {
                 EnsureChildControls();
-                xtb2.XDataBind = value;
+                xtbxFileFullName.XDataBind = value;
                 this.ViewState["FileFullNameXDataBind"] = value;
             }
         }
@@ -210,12 +210,12 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                return this.ViewState["IMWakeXDataBind"] != null ? (string)this.ViewState["IMWakeXDataBind"] : xcb.XDataBind;
+                return this.ViewState["IMWakeXDataBind"] != null ? (string)this.ViewState["IMWakeXDataBind"] : xcbxIMWake.XDataBind;
             }
             set
             {
                 EnsureChildControls();
-                xcb.XDataBind = value;
+                xcbxIMWake.XDataBind = value;
                 this.ViewState["IMWakeXDataBind"] = value;
             }
         }
@@ -226,12 +226,12 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                return this.ViewState["EMailWakeXDataBind"] != null ? (string)this.ViewState["EMailWakeXDataBind"] : xcb2.XDataBind;
+                return this.ViewState["EMailWakeXDataBind"] != null ? (string)this.ViewState["EMailWakeXDataBind"] : xcbxEMailWake.XDataBind;
             }
             set
             {
                 EnsureChildControls();
-                xcb2.XDataBind = value;
+                xcbxEMailWake.XDataBind = value;
                 this.ViewState["EMailWakeXDataBind"] = value;
             }
         }
@@ -242,12 +242,12 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                return this.ViewState["SMSWakeXDataBind"] != null ? (string)this.ViewState["SMSWakeXDataBind"] : xcb3.XDataBind;
+                return this.ViewState["SMSWakeXDataBind"] != null ? (string)this.ViewState["SMSWakeXDataBind"] : xcbxSMSWake.XDataBind;
             }
             set
             {
                 EnsureChildControls();
-                xcb3.XDataBind = value;
+                xcbxSMSWake.XDataBind = value;
                 this.ViewState["SMSWakeXDataBind"] = value;
             }
         }
@@ -258,8 +258,8 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                // The getter reads only ViewState and never reads xprl, so it returns an empty
-                // string until the setter has run, even if xprl holds a value.
+                // The getter reads only ViewState and never reads processList, so it returns an empty
+                // string until the setter has run, even if processList holds a value.
                 string subRadioBtnValue = this.ViewState["SubRadioBtnValue"] as string;
                 if (subRadioBtnValue != null)
                     return subRadioBtnValue;
@@ -270,8 +270,8 @@ namespace BelteMex
             {
                 EnsureChildControls();
                 // Options are separated by the § character and only apply when the connecting
-                // line's wording is "agree"; xprl consumes them.
-                xprl.SubRadioBtnValue = value;
+                // line's wording is "agree"; processList consumes them.
+                processList.SubRadioBtnValue = value;
                 this.ViewState["SubRadioBtnValue"] = value;
             }
         }
@@ -339,14 +339,14 @@ namespace BelteMex
                 // Children are rendered by hand at fixed places in the markup instead of through
                 // base rendering. A child added in CreateChildControls does not appear unless it
                 // is also rendered here.
-                xtb.RenderControl(writer);
-                hIbn.RenderControl(writer);
-                hIbn2.RenderControl(writer);
-                hIhn.RenderControl(writer);
-                xtb2.RenderControl(writer);
+                xtbxFileSubject.RenderControl(writer);
+                btnCreateDoc.RenderControl(writer);
+                btnDelDoc.RenderControl(writer);
+                hdnFileTemplate.RenderControl(writer);
+                xtbxFileFullName.RenderControl(writer);
                 writer.Write("          </div> \r\n");
                 writer.Write("          <div class=\"divFileList\"> \r\n");
-                xnsa.RenderControl(writer);
+                attachments.RenderControl(writer);
                 writer.Write("          </div> \r\n");
                 writer.Write("        </div> \r\n");
                 writer.Write("      </div> \r\n");
@@ -356,21 +356,21 @@ namespace BelteMex
 
                 // The toolbar and the process radio list sit inside the _divOpt container, ahead
                 // of the reminder options.
-                xnstb.RenderControl(writer);
+                toolBar.RenderControl(writer);
 
-                xprl.RenderControl(writer);
+                processList.RenderControl(writer);
 
                 //提醒
                 writer.Write("<p id=\"pWakeType\"> \r\n");
                 writer.Write("<span>提醒方式：</span>");
                 writer.Write("<span>");
-                xcb.RenderControl(writer);
+                xcbxIMWake.RenderControl(writer);
                 writer.Write("</span>");
                 writer.Write("<span>");
-                xcb2.RenderControl(writer);
+                xcbxEMailWake.RenderControl(writer);
                 writer.Write("</span>");
                 // Unlike the other two checkboxes, this one is not wrapped in a span.
-                xcb3.RenderControl(writer);
+                xcbxSMSWake.RenderControl(writer);
                 writer.Write("</p> \r\n");
 
                 writer.Write("  <div> \r\n");
