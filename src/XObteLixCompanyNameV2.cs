@@ -32,8 +32,7 @@ namespace BelteMex
             // design time.
             if (this.DesignMode)
             {
-                UIStrings strUI = new UIStrings();
-                string html = string.Format("<div style=\"text-align:center;\"><strong>公司名称</strong></div>");
+                string html = "<div style=\"text-align:center;\"><strong>公司名称</strong></div>";
                 html += "<div class=\"Title\" style=\"text-align:center;\"><strong>" + this.FormName + "</strong></div>";
                 writer.Write(html);
             }

@@ -164,9 +164,7 @@ namespace BelteMex
             {
                 //在设计器里不要有格式
                 
-                BPM.Resources.UIStrings uistrings = new BPM.Resources.UIStrings();
-                string img = string.Format(@"<img src=""" + this.ResolveClientUrl("~/images/bpmselectuser.gif") + @""" />");
-                writer.Write(img);
+                writer.Write(@"<img src=""" + this.ResolveClientUrl("~/images/bpmselectuser.gif") + @""" />");
             }
             else
             {

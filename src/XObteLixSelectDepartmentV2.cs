@@ -146,9 +146,7 @@ namespace BelteMex
             // In design mode only a placeholder image is written, and no inputs are rendered.
             if (this.DesignMode)
             {
-                BPM.Resources.UIStrings uistrings = new BPM.Resources.UIStrings();
-                string img = string.Format(@"<img src=""" + this.ResolveClientUrl("~/images/bpmselectuser.gif") + @""" />");
-                writer.Write(img);
+                writer.Write(@"<img src=""" + this.ResolveClientUrl("~/images/bpmselectuser.gif") + @""" />");
             }
             else
             {

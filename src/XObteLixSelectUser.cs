@@ -296,9 +296,7 @@ namespace BelteMex
             // In the designer only a preview image is written. No inputs or script are produced.
             if (this.DesignMode)
             {
-                BPM.Resources.UIStrings resource = new BPM.Resources.UIStrings();
-                string output = string.Format("<img src=\"" + this.ResolveClientUrl("~/images/bpmselectuser.gif") + "\" />");
-                writer.Write(output);
+                writer.Write("<img src=\"" + this.ResolveClientUrl("~/images/bpmselectuser.gif") + "\" />");
             }
             else
             {

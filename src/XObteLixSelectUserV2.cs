@@ -278,9 +278,7 @@ namespace BelteMex
             // The designer shows only the preview image.
             if (this.DesignMode)
             {
-                BPM.Resources.UIStrings resource = new BPM.Resources.UIStrings();
-                string output = string.Format("<img src=\"" + this.ResolveClientUrl("~/images/bpmselectuser.gif") + "\" />");
-                writer.Write(output);
+                writer.Write("<img src=\"" + this.ResolveClientUrl("~/images/bpmselectuser.gif") + "\" />");
             }
             else
             {

@@ -535,13 +535,10 @@ namespace BelteMex
         /// <param name="writer">渲染输出</param>
         protected override void Render(HtmlTextWriter writer)
         {
-            // In the designer, only a placeholder image is drawn. The strings object and the
-            // Format call there have no effect on the output.
+            // In the designer, only a placeholder image is drawn.
             if (this.DesignMode)
             {
-                UIStrings strings = new UIStrings();
-                string element = string.Format("<img src=\"" + this.ResolveClientUrl("~/images/bpmsign.gif") + "\" />", new object[0]);
-                writer.Write(element);
+                writer.Write("<img src=\"" + this.ResolveClientUrl("~/images/bpmsign.gif") + "\" />");
                 return;
             }
             //判断是否需要设置是否需要审核的单选框

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using XFormDesigner.Framework;
 using XFormDesigner.Framework.UserInterface;
 using XFormDesigner.Framework.Web.UI;
-using bpmUIStrings = BPM.Resources.UIStrings;
 namespace BelteMex {
     [ToolboxData("<{0}:XObteLixSignV2 runat=server></{0}:XObteLixSignV2>")]
     public class XObteLixSignV2 : WebControl {
@@ -323,10 +322,8 @@ namespace BelteMex {
         /// </summary>
         protected override void Render(HtmlTextWriter writer) {
             if (this.DesignMode) {
-                bpmUIStrings bpmUIStrings = new bpmUIStrings();
                 //这是SignControl的固定背景标记,缺少这个标记在表单中就看不到这个控件在哪
-                string signTable = string.Format("<img src=\"" + ResolveClientUrl("~/images/bpmsign.gif") + "\" />");
-                writer.Write(signTable);
+                writer.Write("<img src=\"" + ResolveClientUrl("~/images/bpmsign.gif") + "\" />");
                 return;
             }
             #region 是否需要审核的单选框组,本组的数据绑定指向数据表中的一个字段,用以控制步骤是否需要参与审核

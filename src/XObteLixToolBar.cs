@@ -18,9 +18,7 @@ namespace BelteMex
         {
             if (this.DesignMode)
             {
-                UIStrings UIs = new UIStrings();
-                string text = string.Format("<img src=\"" + this.ResolveClientUrl("~/images/bpmtoolbar.gif") + "\" />", new object[0]);
-                writer.Write(text);
+                writer.Write("<img src=\"" + this.ResolveClientUrl("~/images/bpmtoolbar.gif") + "\" />");
             }
             else
             {

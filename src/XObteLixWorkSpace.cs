@@ -331,8 +331,7 @@ namespace BelteMex
         {
             if (this.DesignMode)
             {
-                string text = string.Format("<img src=\"" + this.ResolveClientUrl("~/images/bpmworkspace.gif") + "\" />", new object[0]);
-                writer.Write(text);
+                writer.Write("<img src=\"" + this.ResolveClientUrl("~/images/bpmworkspace.gif") + "\" />");
                 return;
             }
 

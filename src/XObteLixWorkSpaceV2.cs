@@ -320,8 +320,7 @@ namespace BelteMex
             // rendered.
             if (this.DesignMode)
             {
-                string str = string.Format("<img src=\"" + ResolveClientUrl("~/images/bpmworkspace.gif") + "\" />");
-                writer.Write(str);
+                writer.Write("<img src=\"" + ResolveClientUrl("~/images/bpmworkspace.gif") + "\" />");
             }
             else
             {
