@@ -91,7 +91,7 @@ namespace BelteMex
             }
             set
             {
-                this.ViewState["Text"] = (object)value;
+                this.ViewState["Text"] = value;
             }
         }
 
@@ -108,7 +108,7 @@ namespace BelteMex
             }
             set
             {
-                this.ViewState["XDataBind"] = (object)value;
+                this.ViewState["XDataBind"] = value;
             }
         }
 
@@ -124,7 +124,7 @@ namespace BelteMex
             }
             set
             {
-                this.ViewState["DisableExpress"] = (object)value;
+                this.ViewState["DisableExpress"] = value;
             }
         }
 
@@ -140,7 +140,7 @@ namespace BelteMex
             }
             set
             {
-                this.ViewState["HiddenExpress"] = (object)value;
+                this.ViewState["HiddenExpress"] = value;
             }
         }
 
@@ -155,7 +155,7 @@ namespace BelteMex
             }
             set
             {
-                this.ViewState["MaximumFileSize"] = (object)value;
+                this.ViewState["MaximumFileSize"] = value;
             }
         }
 
@@ -170,7 +170,7 @@ namespace BelteMex
             }
             set
             {
-                this.ViewState["FileTypes"] = (object)value;
+                this.ViewState["FileTypes"] = value;
             }
         }
 
@@ -185,7 +185,7 @@ namespace BelteMex
             }
             set
             {
-                this.ViewState["FileTypesDescription"] = (object)value;
+                this.ViewState["FileTypesDescription"] = value;
             }
         }
 
@@ -200,7 +200,7 @@ namespace BelteMex
             }
             set
             {
-                this.ViewState["RepeatDirection"] = (object)value;
+                this.ViewState["RepeatDirection"] = value;
             }
         }
 

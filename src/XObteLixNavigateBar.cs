@@ -202,7 +202,7 @@ namespace BelteMex
             get
             {
                 // Rounds up. 25 items at size 10 give 2 + 1 = 3 pages. 0 items still give 1 page.
-                int totalpages = (int)(ItemCount / PageSize + (ItemCount % PageSize == 0 ? 0 : 1));
+                int totalpages = ItemCount / PageSize + (ItemCount % PageSize == 0 ? 0 : 1);
 
                 if (totalpages == 0)
                 {

@@ -155,7 +155,7 @@ namespace BelteMex
                 // Both boxes are built fresh on each render and are not added to Controls, so
                 // their IDs are set by hand from this control's ID.
                 xtbxDepartmentID = new XTextBox();
-                ((WebControl)xtbxDepartmentID).ID = this.ID + "_DepartmentID";
+                xtbxDepartmentID.ID = this.ID + "_DepartmentID";
                 xtbxDepartmentID.CssClass = "textInputNew";
                 xtbxDepartmentID.DisableCssClass = @"textInputNewDisable";
                 xtbxDepartmentID.XDataBind = DepartmentIDXDataBind;
@@ -164,37 +164,37 @@ namespace BelteMex
                 xtbxDepartmentID.RenderControl(writer);
 
                 xtbxDepartment = new XTextBox();
-                ((WebControl)xtbxDepartment).ID = this.ID + "_Department";
+                xtbxDepartment.ID = this.ID + "_Department";
                 // A CssClass set on this control replaces the default classes entirely.
                 if (string.IsNullOrEmpty(this.CssClass))
                 {
-                    ((WebControl)xtbxDepartment).CssClass = "textInputNew SelectUser";
+                    xtbxDepartment.CssClass = "textInputNew SelectUser";
                 }
                 else
                 {
-                    ((WebControl)xtbxDepartment).CssClass = this.CssClass;
+                    xtbxDepartment.CssClass = this.CssClass;
                 }
                 xtbxDepartment.DisableCssClass = @"textInputNewDisable";
                 xtbxDepartment.XDataBind = DepartmentXDataBind;
                 xtbxDepartment.ReadOnly = true;
-                ((WebControl)xtbxDepartment).Width = this.Width;
+                xtbxDepartment.Width = this.Width;
 
-                ((WebControl)xtbxDepartment).Attributes.Add("Bookmark", Bookmark.ToString());
+                xtbxDepartment.Attributes.Add("Bookmark", Bookmark.ToString());
 
                 // Added only when set, so the client always sees the comma-wrapped form from the
                 // getter.
                 if (!string.IsNullOrEmpty(NeedInputStepNames))
                 {
-                    ((WebControl)xtbxDepartment).Attributes.Add("NeedInputStepNames", NeedInputStepNames);
+                    xtbxDepartment.Attributes.Add("NeedInputStepNames", NeedInputStepNames);
                 }
 
                 // The onclick call names both boxes by the server IDs set above, so renaming
                 // either ID suffix changes the arguments the popup receives.
                 string funName = IsSelectMore ? "fPopDepartmentMore" : "fPopDepartmentMono";
 
-                ((WebControl)xtbxDepartment).Attributes.Add("onclick", funName + "(" + this.xtbxDepartmentID.ID + "," + this.xtbxDepartment.ID + "," + this.IsShowBPMType.ToString().ToLower() + ",'" + ViewRight.ToString()+"');");
+                xtbxDepartment.Attributes.Add("onclick", funName + "(" + this.xtbxDepartmentID.ID + "," + this.xtbxDepartment.ID + "," + this.IsShowBPMType.ToString().ToLower() + ",'" + ViewRight.ToString()+"');");
 
-                ((WebControl)xtbxDepartment).RenderControl(writer);
+                xtbxDepartment.RenderControl(writer);
             }
         }
 

@@ -569,7 +569,7 @@ namespace BelteMex
                 // The onclick passes the radio list id and the handler container id, so the client
                 // can show or hide the handler picker depending on the answer.
                 this.xrblNeedJoinOption.Attributes.Add("onclick", "ObteLix.Form.CommFunc.ShowStepHandlerByNeedJoinOption('" + optionId + "','" + this.ID + "_divHandler')");
-                this.Controls.Add((Control)this.xrblNeedJoinOption);
+                this.Controls.Add(this.xrblNeedJoinOption);
                 this.xrblNeedJoinOption.RenderControl(writer);
                 writer.Write("</div>");
             }
