@@ -339,11 +339,10 @@ namespace BelteMex
 
                 HtmlGenericControl control = new HtmlGenericControl("object");
                 control.ID = "XFormShell";
-                HtmlGenericControl child = control;
-                child.Attributes.Add("classid", "clsid:A80FE724-1096-4F28-9751-92814CD595E4");
-                child.Attributes.Add("codebase", page.ResolveUrl(WebConfigurationManager.AppSettings["XFormShellCodebase"]));
-                child.InnerHtml = string.Format("<param name=\"LanguageLCID\" value=\"{0}\"/><param name=\"AgentVersion\" value=\"{1}\"/>", CurrentCulture.LCID, ocxVersion);
-                page.Header.Controls.Add(child);
+                control.Attributes.Add("classid", "clsid:A80FE724-1096-4F28-9751-92814CD595E4");
+                control.Attributes.Add("codebase", page.ResolveUrl(WebConfigurationManager.AppSettings["XFormShellCodebase"]));
+                control.InnerHtml = string.Format("<param name=\"LanguageLCID\" value=\"{0}\"/><param name=\"AgentVersion\" value=\"{1}\"/>", CurrentCulture.LCID, ocxVersion);
+                page.Header.Controls.Add(control);
 
                 UIStrings uiStrings = new UIStrings();
                 StringBuilder sb = new StringBuilder();

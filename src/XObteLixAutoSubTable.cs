@@ -143,7 +143,7 @@ namespace BelteMex
                 {
                     // The same content controls are rendered once per row, so every row carries
                     // the same markup and ids.
-                    this.Columns[j].ContentList[i].RenderControl(writer); ;
+                    this.Columns[j].ContentList[i].RenderControl(writer);
                 }
                 writer.Write("</td>");
             }

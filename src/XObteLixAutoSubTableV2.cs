@@ -154,7 +154,7 @@ namespace BelteMex
                 writer.Write("<td >");
                 for (int i = 0; i < this.Columns[j].ContentList.Count; i++)
                 {
-                    this.Columns[j].ContentList[i].RenderControl(writer); ;
+                    this.Columns[j].ContentList[i].RenderControl(writer);
                 }
                 writer.Write("</td>");
             }

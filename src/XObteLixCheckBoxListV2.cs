@@ -80,8 +80,7 @@ namespace BelteMex
         protected override void RenderItem(ListItemType itemType, int repeatIndex, RepeatInfo repeatInfo, HtmlTextWriter writer)
         {
             CheckBox controlToRepeat = this.ControlToRepeat;
-            int index = repeatIndex;
-            ListItem item = this.Items[index];
+            ListItem item = this.Items[repeatIndex];
             // Clearing is required because the same CheckBox instance is reused for every item;
             // without it attributes would carry over from the previous item.
             controlToRepeat.Attributes.Clear();//先把所有的属性清空
@@ -92,7 +91,7 @@ namespace BelteMex
             }
             // The ID is the item index, so each input's client id differs per item and the posted
             // values can be matched back to items by index.
-            controlToRepeat.ID = index.ToString(NumberFormatInfo.InvariantInfo);
+            controlToRepeat.ID = repeatIndex.ToString(NumberFormatInfo.InvariantInfo);
             controlToRepeat.Text = item.Text;
             controlToRepeat.InputAttributes["value"] = item.Value;
             controlToRepeat.Checked = item.Selected;

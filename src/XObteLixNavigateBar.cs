@@ -142,7 +142,6 @@ namespace BelteMex
                     }
 
                     _builder.QueryString["page"] = TotalPages.ToString();
-                    _builder.ToString();
 
                     Page.Response.Redirect(_builder.ToString());
 

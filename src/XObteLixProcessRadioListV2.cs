@@ -837,7 +837,7 @@ namespace BelteMex
                 {
                     var rblSubBtnGroup = new RadioButtonList();
                     rblSubBtnGroup.RepeatDirection = RepeatDirection.Horizontal;
-                    rblSubBtnGroup.RepeatLayout = RepeatLayout.Table; ;
+                    rblSubBtnGroup.RepeatLayout = RepeatLayout.Table;
 
                     rblSubBtnGroup.ID = "rblSubBtnGroup";
                     for (int i = 0; i < alSubButtonList.Count; i++)

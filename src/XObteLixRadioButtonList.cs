@@ -95,8 +95,7 @@ namespace BelteMex
         {
             RadioButton radioButton = ControlToRepeat;
 
-            int index = repeatIndex;
-            ListItem item = Items[index];
+            ListItem item = Items[repeatIndex];
 
             // Clears the attributes left over from the previous item, because the same control
             // instance is reused for every index.
@@ -112,7 +111,7 @@ namespace BelteMex
 
             // Using the index as the ID gives each option a distinct client ID under the list.
             // Invariant culture keeps it plain digits, so index 3 becomes "3".
-            radioButton.ID = index.ToString(NumberFormatInfo.InvariantInfo);
+            radioButton.ID = repeatIndex.ToString(NumberFormatInfo.InvariantInfo);
             radioButton.Text = item.Text;
             radioButton.Attributes["value"] = item.Value;
             radioButton.Checked = item.Selected;

@@ -549,7 +549,7 @@ namespace BelteMex
             // option element is output and the handler area relies only on its initial class.
             if (needShowOption)//设置是否需要审核的单选框
             {
-                string optionId = this.ID + "_NeedJoinOption"; ;
+                string optionId = this.ID + "_NeedJoinOption";
                 writer.Write("<div id='div" + optionId + "'><span>" + this.IsNeedJoinTitle + "</span>");
                 // A new radio list is built and added to Controls on every render. It is not
                 // created earlier in the page lifecycle.

@@ -153,7 +153,7 @@ namespace BelteMex
                 // output and is not part of the control tree.
                 xtbxTaskIDs = new XTextBox();
                 xtbxTaskIDs.ID = this.ID + "_Data";
-                xtbxTaskIDs.Attributes.Add("DisplayFormat",@DisplayFormat);
+                xtbxTaskIDs.Attributes.Add("DisplayFormat",DisplayFormat);
                 xtbxTaskIDs.XDataBind = this.XDataBind;
                 xtbxTaskIDs.HiddenInput = true;
                 // The named client functions take over value setting and disabling for this field.
@@ -162,12 +162,10 @@ namespace BelteMex
                 xtbxTaskIDs.Attributes.Add("onchange", "javascript:XFormOnChange(this);");
                 xtbxTaskIDs.RenderControl(writer);
 
-                string isApproved = IsApproved;
-
                 // TaskName and the date range go out as button attributes for the client selector
                 // to read.
                 writer.Write("<input type='button' class='button' TaskName = '" + TaskName + "' CreateDateBegin = '" + CreateDateBegin + "' CreateDateEnd = '" + CreateDateEnd + "' "
-                             + " onclick='ObteLix.Form.TaskSelector.SelectFunc(this,\"" + isApproved + "\");' id='" + this.ID + "_Selector' value='" + Text + "'/>");
+                             + " onclick='ObteLix.Form.TaskSelector.SelectFunc(this,\"" + IsApproved + "\");' id='" + this.ID + "_Selector' value='" + Text + "'/>");
                 writer.Write("</div> \r\n");
             }
         }

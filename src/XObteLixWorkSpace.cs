@@ -138,8 +138,7 @@ namespace BelteMex
                 EnsureChildControls();
                 // Each binding property reads its own ViewState copy first and falls back to the
                 // child control's value; the setter writes both so they stay equal.
-                string result = (ViewState["FileSubjectXDataBind"] != null) ? (string)ViewState["FileSubjectXDataBind"] : xtbxFileSubject.XDataBind;
-                return result;
+                return (ViewState["FileSubjectXDataBind"] != null) ? (string)ViewState["FileSubjectXDataBind"] : xtbxFileSubject.XDataBind;
             }
             set
             {
@@ -160,8 +159,7 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["AttachmentXDataBind"] != null) ? (string)ViewState["AttachmentXDataBind"] :  attachments.XDataBind;
-                return result;
+                return (ViewState["AttachmentXDataBind"] != null) ? (string)ViewState["AttachmentXDataBind"] :  attachments.XDataBind;
             }
             set
             {
@@ -182,8 +180,7 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["FileFullNameXDataBind"] != null) ? (string)ViewState["FileFullNameXDataBind"] : xtbxFileFullName.XDataBind;
-                return result;
+                return (ViewState["FileFullNameXDataBind"] != null) ? (string)ViewState["FileFullNameXDataBind"] : xtbxFileFullName.XDataBind;
             }
             set
             {
@@ -204,8 +201,7 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["IMWakeXDataBind"] != null) ? (string)ViewState["IMWakeXDataBind"] : xcbxIMWake.XDataBind;
-                return result;
+                return (ViewState["IMWakeXDataBind"] != null) ? (string)ViewState["IMWakeXDataBind"] : xcbxIMWake.XDataBind;
             }
             set
             {
@@ -225,8 +221,7 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["EMailWakeXDataBind"] != null) ? (string)ViewState["EMailWakeXDataBind"] : xcbxEMailWake.XDataBind;
-                return result;
+                return (ViewState["EMailWakeXDataBind"] != null) ? (string)ViewState["EMailWakeXDataBind"] : xcbxEMailWake.XDataBind;
             }
             set
             {
@@ -247,8 +242,7 @@ namespace BelteMex
             get
             {
                 EnsureChildControls();
-                string result = (ViewState["SMSWakeXDataBind"] != null) ? (string)ViewState["SMSWakeXDataBind"] : xcbxSMSWake.XDataBind;
-                return result;
+                return (ViewState["SMSWakeXDataBind"] != null) ? (string)ViewState["SMSWakeXDataBind"] : xcbxSMSWake.XDataBind;
             }
             set
             {

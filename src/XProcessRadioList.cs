@@ -533,7 +533,7 @@ namespace BelteMex
                 if (this.ViewState["ConsignAreaHeaderBackColor"] is System.Drawing.Color)
                     return (System.Drawing.Color)this.ViewState["ConsignAreaHeaderBackColor"];
                 else
-                    return System.Drawing.Color.FromArgb(245, 245, 220); ;
+                    return System.Drawing.Color.FromArgb(245, 245, 220);
             }
             set
             {
