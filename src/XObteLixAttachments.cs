@@ -258,13 +258,13 @@ namespace BelteMex
             // resources.
             if (this.DesignMode)
             {
-                Literal liTrue = new Literal();
-                Literal liFalse = new Literal();
-                liTrue.Text = String.Format(this.AttachTemplate, "文件1.doc", "166 KB", this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "XFormDesigner.Framework.Css.attachment_doc.png"));
-                liFalse.Text = String.Format(this.AttachTemplate, "文件2.xls", "333 KB", this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "XFormDesigner.Framework.Css.attachment_xls.png"));
+                Literal liDoc = new Literal();
+                Literal liXls = new Literal();
+                liDoc.Text = String.Format(this.AttachTemplate, "文件1.doc", "166 KB", this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "XFormDesigner.Framework.Css.attachment_doc.png"));
+                liXls.Text = String.Format(this.AttachTemplate, "文件2.xls", "333 KB", this.Page.ClientScript.GetWebResourceUrl(this.GetType(), "XFormDesigner.Framework.Css.attachment_xls.png"));
 
-                buttonArea.Controls.Add(liTrue);
-                buttonArea.Controls.Add(liFalse);
+                buttonArea.Controls.Add(liDoc);
+                buttonArea.Controls.Add(liXls);
             }
 
             buttonArea.RenderControl(writer);

@@ -560,12 +560,12 @@ namespace BelteMex
                 this.xrblNeedJoinOption.RepeatLayout = RepeatLayout.Flow;
                 // Item values are "1" for yes and "2" for no. Both items carry the same XDataBind
                 // as the list, so the bound field receives one of these two strings.
-                System.Web.UI.WebControls.ListItem listItem1 = new System.Web.UI.WebControls.ListItem("是", "1");
-                listItem1.Attributes.Add("XDataBind", this.IsNeedJoinXDataBind);
-                this.xrblNeedJoinOption.Items.Add(listItem1);
-                System.Web.UI.WebControls.ListItem listItem2 = new System.Web.UI.WebControls.ListItem("否", "2");
-                listItem2.Attributes.Add("XDataBind", this.IsNeedJoinXDataBind);
-                this.xrblNeedJoinOption.Items.Add(listItem2);
+                System.Web.UI.WebControls.ListItem yesItem = new System.Web.UI.WebControls.ListItem("是", "1");
+                yesItem.Attributes.Add("XDataBind", this.IsNeedJoinXDataBind);
+                this.xrblNeedJoinOption.Items.Add(yesItem);
+                System.Web.UI.WebControls.ListItem noItem = new System.Web.UI.WebControls.ListItem("否", "2");
+                noItem.Attributes.Add("XDataBind", this.IsNeedJoinXDataBind);
+                this.xrblNeedJoinOption.Items.Add(noItem);
                 // The onclick passes the radio list id and the handler container id, so the client
                 // can show or hide the handler picker depending on the answer.
                 this.xrblNeedJoinOption.Attributes.Add("onclick", "ObteLix.Form.CommFunc.ShowStepHandlerByNeedJoinOption('" + optionId + "','" + this.ID + "_divHandler')");

@@ -344,13 +344,13 @@ namespace BelteMex {
                 xrblNeedJoinOption.RepeatDirection = RepeatDirection.Horizontal;
                 xrblNeedJoinOption.RepeatLayout = RepeatLayout.Flow;
 
-                ListItem item1 = new ListItem("是", "1");
-                item1.Attributes.Add("XDataBind", this.IsNeedJoinXDataBind);
-                xrblNeedJoinOption.Items.Add(item1);
+                ListItem yesItem = new ListItem("是", "1");
+                yesItem.Attributes.Add("XDataBind", this.IsNeedJoinXDataBind);
+                xrblNeedJoinOption.Items.Add(yesItem);
 
-                ListItem item2 = new ListItem("否", "2");
-                item2.Attributes.Add("XDataBind", this.IsNeedJoinXDataBind);
-                xrblNeedJoinOption.Items.Add(item2);
+                ListItem noItem = new ListItem("否", "2");
+                noItem.Attributes.Add("XDataBind", this.IsNeedJoinXDataBind);
+                xrblNeedJoinOption.Items.Add(noItem);
                 // 单选框chang事件,对本控件层范围内的人员控件执行显示与隐藏的操作 
                 xrblNeedJoinOption.Attributes.Add("onclick", "ObteLix.Form.CommFunc.ShowStepHandlerByNeedJoinOption('" + needJoinOptionID + "','" + this.ID + "_divHandler')");
                 //加入到CoontrolCollection用以保存ViewState

@@ -181,10 +181,10 @@ namespace BelteMex
         {
             get
             {
-                string member = this.ViewState["DisableCssClass"] as string;
-                if (member != null)
+                string result = this.ViewState["DisableCssClass"] as string;
+                if (result != null)
                 {
-                    return member;
+                    return result;
                 }
                 return "";
             }
@@ -202,10 +202,10 @@ namespace BelteMex
         {
             get
             {
-                string member = this.ViewState["CssClass"] as string;
-                if (member != null)
+                string result = this.ViewState["CssClass"] as string;
+                if (result != null)
                 {
-                    return member;
+                    return result;
                 }
                 return "";
             }
@@ -258,10 +258,10 @@ namespace BelteMex
         {
             get
             {
-                string express = this.ViewState["XFormFormat"] as string;
-                if (express != null)
+                string format = this.ViewState["XFormFormat"] as string;
+                if (format != null)
                 {
-                    return express;
+                    return format;
                 }
                 return string.Empty;
             }
@@ -293,9 +293,9 @@ namespace BelteMex
         {
             get
             {
-                object obj2 = this.ViewState["HiddenInput"];
+                object o = this.ViewState["HiddenInput"];
                 // False unless a true bool is stored.
-                return ((obj2 is bool) && ((bool)obj2));
+                return ((o is bool) && ((bool)o));
             }
             set
             {
@@ -317,10 +317,10 @@ namespace BelteMex
             }
             get
             {
-                object obj2 = this.ViewState["XFormMax"];
-                if (obj2 is double)
+                object o = this.ViewState["XFormMax"];
+                if (o is double)
                 {
-                    return (double)obj2;
+                    return (double)o;
                 }
                 return 0.0;
             }
@@ -353,10 +353,10 @@ namespace BelteMex
             }
             get
             {
-                object obj2 = this.ViewState["XFormMin"];
-                if (obj2 is double)
+                object o = this.ViewState["XFormMin"];
+                if (o is double)
                 {
-                    return (double)obj2;
+                    return (double)o;
                 }
                 return 0.0;
             }
@@ -371,10 +371,10 @@ namespace BelteMex
             }
             get
             {
-                object obj2 = this.ViewState["TextAlign"];
-                if (obj2 is TextAlign)
+                object o = this.ViewState["TextAlign"];
+                if (o is TextAlign)
                 {
-                    return (TextAlign)obj2;
+                    return (TextAlign)o;
                 }
                 return TextAlign.Left;
             }
@@ -385,10 +385,10 @@ namespace BelteMex
         {
             get
             {
-                string member = this.ViewState["XDataBind"] as string;
-                if (member != null)
+                string result = this.ViewState["XDataBind"] as string;
+                if (result != null)
                 {
-                    return member;
+                    return result;
                 }
                 return string.Empty;
             }
@@ -404,10 +404,10 @@ namespace BelteMex
         {
             get
             {
-                string member = this.ViewState["DefaultTitle"] as string;
-                if (member != null)
+                string result = this.ViewState["DefaultTitle"] as string;
+                if (result != null)
                 {
-                    return member;
+                    return result;
                 }
                 return string.Empty;
             }
@@ -449,20 +449,20 @@ namespace BelteMex
         {
             get
             {
-                string member = this.ViewState["NeedInputStepNames"] as string;
-                if (member != null)
+                string result = this.ViewState["NeedInputStepNames"] as string;
+                if (result != null)
                 {
                     // Wrapped in commas so a step can be matched as ",name,": "A,B" becomes
                     // ",A,B,", and an empty stored value becomes ",".
-                    if (!member.StartsWith(","))
+                    if (!result.StartsWith(","))
                     {
-                        member = "," + member;
+                        result = "," + result;
                     }
-                    if (!member.EndsWith(","))
+                    if (!result.EndsWith(","))
                     {
-                        member += ",";
+                        result += ",";
                     }
-                    return member;
+                    return result;
                 }
                 return "";
             }

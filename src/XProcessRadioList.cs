@@ -1308,15 +1308,15 @@ namespace BelteMex
 
                 #region 岗位选择处理
 
-                Table tmpBtns2 = new Table();
-                tmpBtns2.ID = "_sys_btns_container_position";
+                Table tbPositionArea = new Table();
+                tbPositionArea.ID = "_sys_btns_container_position";
                 if (!string.IsNullOrEmpty(this.CssClass))//兼容电脑界面样式配置
                 {
-                    tmpBtns2.CssClass = this.CssClass;
+                    tbPositionArea.CssClass = this.CssClass;
                 }
                 if (!PrintOut)
                 {
-                    tmpBtns2.Attributes.Add("PrintOut", PrintOut.ToString());
+                    tbPositionArea.Attributes.Add("PrintOut", PrintOut.ToString());
                 }
 
                 XDropDownList selector = new XDropDownList();
@@ -1325,12 +1325,12 @@ namespace BelteMex
                     && IsStartStep
                     && !isProcAgent))
                 {
-                    TableRow tmpRow2 = new TableRow();
-                    tmpBtns2.Rows.Add(tmpRow2);
+                    TableRow positionRow = new TableRow();
+                    tbPositionArea.Rows.Add(positionRow);
 
-                    TableCell tmpCell2 = new TableCell();
-                    tmpCell2.Attributes["align"] = "left";
-                    tmpRow2.Cells.Add(tmpCell2);
+                    TableCell positionCell = new TableCell();
+                    positionCell.Attributes["align"] = "left";
+                    positionRow.Cells.Add(positionCell);
 
                     Label lblPositionSelect = new Label();
                     lblPositionSelect.CssClass = "spSelPosition";
@@ -1339,7 +1339,7 @@ namespace BelteMex
                     {
                         lblPositionSelect.CssClass = this.PositionTextCssClass;
                     }
-                    tmpCell2.Controls.Add(lblPositionSelect);
+                    positionCell.Controls.Add(lblPositionSelect);
 
 
 
@@ -1348,7 +1348,7 @@ namespace BelteMex
                     {
                         selector.CssClass = this.DorpDownListCssClass;
                     }
-                    tmpCell2.Controls.Add(selector);
+                    positionCell.Controls.Add(selector);
 
                     selector.DataMap = this.DataMap;
                     // loginPositions is filled only for post without an agent, or for a start step
@@ -1469,10 +1469,10 @@ namespace BelteMex
                 if (selector.Items.Count > 1 || (loginPositions != null && loginPositions.Count == 0))
                 {
                     tbOpts.Rows[iRowIndex].Cells.Add(new TableCell());
-                    tbOpts.Rows[iRowIndex].Cells[0].Controls.Add(tmpBtns2);
-                    TableCell cams = new TableCell();
-                    cams.Style.Add(HtmlTextWriterStyle.Width, "10px");
-                    tbOpts.Rows[iRowIndex].Cells.Add(cams);
+                    tbOpts.Rows[iRowIndex].Cells[0].Controls.Add(tbPositionArea);
+                    TableCell spacerCell = new TableCell();
+                    spacerCell.Style.Add(HtmlTextWriterStyle.Width, "10px");
+                    tbOpts.Rows[iRowIndex].Cells.Add(spacerCell);
                 }
                 // The urgency level is not rendered for Indicate (read-and-mark) forms.
                 if (context.XFormModel != XFormModel.Indicate)
