@@ -619,11 +619,11 @@ namespace BelteMex
                     SystemConsignReturnType.Style.Add(HtmlTextWriterStyle.Display, "none");
                     SystemConsignReturnType.ID = "_sys_consign_returntype";
                     SystemConsignReturnType.RepeatDirection = RepeatDirection.Horizontal;
-                    SystemConsignReturnType.Items.Add(new System.Web.UI.WebControls.ListItem("进入下一步骤", "0"));
-                    SystemConsignReturnType.Items.Add(new System.Web.UI.WebControls.ListItem("回到本步骤", "1"));
-                    // Setting Text to "0" selects the first item, "进入下一步骤", as the default return
-                    // behavior.
-                    SystemConsignReturnType.Text = "0";
+                    SystemConsignReturnType.Items.Add(new System.Web.UI.WebControls.ListItem("进入下一步骤", ((int)ConsignReturnType.NextStep).ToString()));
+                    SystemConsignReturnType.Items.Add(new System.Web.UI.WebControls.ListItem("回到本步骤", ((int)ConsignReturnType.CurrentStep).ToString()));
+                    // Setting Text to NextStep selects the first item, "进入下一步骤", as the default
+                    // return behavior.
+                    SystemConsignReturnType.Text = ((int)ConsignReturnType.NextStep).ToString();
 
                     var SystemConsignNeedReturn = new System.Web.UI.WebControls.CheckBox();
                     SystemConsignNeedReturn.ID = "_sys_consign_needreturn";
@@ -635,10 +635,10 @@ namespace BelteMex
                     var SystemConsignRoutingType = new System.Web.UI.WebControls.RadioButtonList();
                     SystemConsignRoutingType.ID = "_sys_consign_routingtype";
                     SystemConsignRoutingType.RepeatDirection = RepeatDirection.Horizontal;
-                    SystemConsignRoutingType.Items.Add(new System.Web.UI.WebControls.ListItem("平行签核", "0"));
-                    SystemConsignRoutingType.Items.Add(new System.Web.UI.WebControls.ListItem("顺序签核", "1"));
-                    // "0" preselects parallel signing.
-                    SystemConsignRoutingType.Text = "0";
+                    SystemConsignRoutingType.Items.Add(new System.Web.UI.WebControls.ListItem("平行签核", ((int)ConsignRoutingType.Parallel).ToString()));
+                    SystemConsignRoutingType.Items.Add(new System.Web.UI.WebControls.ListItem("顺序签核", ((int)ConsignRoutingType.Sequencing).ToString()));
+                    // Parallel signing is preselected.
+                    SystemConsignRoutingType.Text = ((int)ConsignRoutingType.Parallel).ToString();
 
                     var SystemConsignUsers = new XObteLixStringListControlV2();
                     SystemConsignUsers.ID = "_sys_consign_users";
@@ -919,7 +919,7 @@ namespace BelteMex
                                 // In this display mode a connection is opened and closed for every
                                 // member to look up the parent unit's name. The entry reads "unit
                                 // name\\account".
-                                memberDisplayText = ((OU)member.GetParentOU(conn)).Name + "\\" + member.UserAccount;
+                                memberDisplayText = member.GetParentOU(conn).Name + "\\" + member.UserAccount;
                                 if (member.IsLeader)
                                     memberDisplayText += "(" + member.LeaderTitle + ")";
                             }
