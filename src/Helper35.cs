@@ -69,7 +69,7 @@ namespace BelteMex
                     string str = WebConfigurationManager.AppSettings["FormDialogHeight"];
                     if (string.IsNullOrEmpty(str))
                     {
-                        _formdialogheight = 0x2e9;
+                        _formdialogheight = 745;
                     }
                     else
                     {
