@@ -15,24 +15,10 @@ using System.Security;
 using COSystemLib;
 using System.ServiceModel;
 using System.Data.Linq.Mapping;
-
-
-using System.Security.Principal;
-
-using System.Web.UI;
-
-using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-
-
-
-
-
-
 using System.ServiceModel.Description;
 using System.Web.Services.Protocols;
 using System.Web.Services;
-using System.Xml.Serialization;
 using System.Data.SqlTypes;
 using BPM;
 using BPM.Client;
