@@ -82,7 +82,7 @@ namespace BelteMex
         {
             get {
                 // A missing or zero value reads as 3, matching the DefaultValue attribute.
-                if (ViewState["MaxColumnNum"] == null || (ViewState["MaxColumnNum"] != null&&(int)ViewState["MaxColumnNum"] == 0))
+                if (ViewState["MaxColumnNum"] == null || (int)ViewState["MaxColumnNum"] == 0)
                 {
                     return 3;
                 }
@@ -177,7 +177,7 @@ namespace BelteMex
             for (int j = 0; j < this.Columns.Count; j++)
             {
                 // A row opens at the first column and at every multiple of MaxColumnNum.
-                if (j == 0 || (!(j == 0 || j % MaxColumnNum != 0)))
+                if (j % MaxColumnNum == 0)
                     writer.Write("<tr>");
                 writer.Write("<td class=\"oddInnerTd\">");
                 writer.Write(this.Columns[j].Title);
