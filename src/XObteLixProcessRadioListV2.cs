@@ -229,18 +229,18 @@ namespace BelteMex
                     isPostByAgent = false;
 
 
-                    RadioButton indController = new RadioButton();
-                    indController.Text = "同意";
+                    RadioButton rdbFirst = new RadioButton();
+                    rdbFirst.Text = "同意";
 
-                    RadioButton rbExControl = new RadioButton();
-                    rbExControl.Text = "不同意";
+                    RadioButton rdbSecond = new RadioButton();
+                    rdbSecond.Text = "不同意";
 
-                    RadioButton rbSaveConSignControl = new RadioButton();
-                    rbSaveConSignControl.Text = "其他";
+                    RadioButton rdbOthers = new RadioButton();
+                    rdbOthers.Text = "其他";
 
-                    alButtonList.Add(indController);
-                    alButtonList.Add(rbExControl);
-                    alButtonList.Add(rbSaveConSignControl);
+                    alButtonList.Add(rdbFirst);
+                    alButtonList.Add(rdbSecond);
+                    alButtonList.Add(rdbOthers);
 
                     mcOptPosition = new MemberCollection();
                     Member member = new Member();
@@ -473,30 +473,30 @@ namespace BelteMex
                                     if ((nodePermision & NodePermision.AllowJump) == NodePermision.AllowJump)
                                     {
                                         var systemLink = new SystemLink(SystemLinkType.Jump, true);
-                                        var saveController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
-                                        if (saveController != null)
+                                        var systemLinkController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
+                                        if (systemLinkController != null)
                                         { 
-                                            alButtonList.Add(saveController);
+                                            alButtonList.Add(systemLinkController);
                                         }
                                     }
 
                                     if ((nodePermision & NodePermision.AllowHaste) == NodePermision.AllowHaste)
                                     {
                                         var systemLink = new SystemLink(SystemLinkType.Haste, true);
-                                        var saveController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
-                                        if (saveController != null)
+                                        var systemLinkController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
+                                        if (systemLinkController != null)
                                         {
-                                            alButtonList.Add(saveController);
+                                            alButtonList.Add(systemLinkController);
                                         }
                                     }
 
                                     if ((nodePermision & NodePermision.AllowRedo) == NodePermision.AllowRedo)
                                     {
                                         var systemLink = new SystemLink(SystemLinkType.Redo, true);
-                                        var saveController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
-                                        if (saveController != null)
+                                        var systemLinkController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
+                                        if (systemLinkController != null)
                                         {
-                                            alButtonList.Add(saveController);
+                                            alButtonList.Add(systemLinkController);
                                         }
                                     }
                                 }
@@ -546,11 +546,11 @@ namespace BelteMex
                             {
                                 if (systemLink.SystemLinkType == SystemLinkType.Recede && step != null && recedeFromStep != null && step.RecedeFromStep != -1)
                                 {
-                                    var saveController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
-                                    if (saveController != null)
+                                    var systemLinkController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
+                                    if (systemLinkController != null)
                                     {
-                                        saveController.Text = saveController.Text + "->" + recedeFromStep.NodeName;
-                                        alButtonList.Add(saveController);
+                                        systemLinkController.Text = systemLinkController.Text + "->" + recedeFromStep.NodeName;
+                                        alButtonList.Add(systemLinkController);
                                     }
                                 }
                             }
@@ -560,10 +560,10 @@ namespace BelteMex
                             {
                                 if (systemLink.SystemLinkType != SystemLinkType.Recede)
                                 {
-                                    var saveController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
-                                    if (saveController != null)
+                                    var systemLinkController = CreateSystemLinkRadioButton(systemLink, XFormContext.TaskID, XFormContext.StepID);
+                                    if (systemLinkController != null)
                                     {
-                                        alButtonList.Add(saveController);
+                                        alButtonList.Add(systemLinkController);
                                     }
                                 }
                             }
@@ -815,16 +815,16 @@ namespace BelteMex
                     tbInnerIndicate.Rows[0].Cells.Add(new TableCell());
                     tbInnerIndicate.Rows[0].Cells.Add(new TableCell());
 
-                    var usercell1 = new Label();
-                    usercell1.ID = "_sys_indicate_user_text";
-                    usercell1.Text = "阅示人";
-                    var usercell2 = new XObteLixStringListControlV2();
-                    usercell2.ID = "_sys_indicate_users";
-                    usercell2.OnAddButtonClick = "YZSoft.XForm.CommonFunc.SelectIndicateHandler(this,true);";
-                    usercell2.XType = "user";
+                    var indicateUserText = new Label();
+                    indicateUserText.ID = "_sys_indicate_user_text";
+                    indicateUserText.Text = "阅示人";
+                    var indicateUsers = new XObteLixStringListControlV2();
+                    indicateUsers.ID = "_sys_indicate_users";
+                    indicateUsers.OnAddButtonClick = "YZSoft.XForm.CommonFunc.SelectIndicateHandler(this,true);";
+                    indicateUsers.XType = "user";
 
-                    tbInnerIndicate.Rows[0].Cells[0].Controls.Add(usercell1);
-                    tbInnerIndicate.Rows[0].Cells[1].Controls.Add(usercell2);
+                    tbInnerIndicate.Rows[0].Cells[0].Controls.Add(indicateUserText);
+                    tbInnerIndicate.Rows[0].Cells[1].Controls.Add(indicateUsers);
                     //End
 
                     tbInnerIndicate.Rows[0].Cells[1].Style.Add("*padding-right", "2px");
